@@ -1,0 +1,61 @@
+using System;
+using UnityEngine;
+
+public class MissionCollectMoney : AbstractMission
+{
+	public int moneyCount;
+
+	private float _collectedMoney;
+
+	public override float Progress
+	{
+		get
+		{
+			return CalculateProgress(_collectedMoney, moneyCount);
+		}
+	}
+
+	public override void Init()
+	{
+		string key = MonoBehaviourSingleton<LocationConstructor>.Instance.CurrentLocationName + base.name;
+		// The saved value is scaled by moneyCount, e.g. 0.5 with a moneyCount of 200 restores 100.
+		_collectedMoney = SaveSystem.Get(key, 0f) * (float)moneyCount;
+		_remained = moneyCount - Convert.ToInt32(_collectedMoney);
+	}
+
+	public override void Activate()
+	{
+		base.Activate();
+	}
+
+	private void OnEnable()
+	{
+	}
+
+	private void OnDisable()
+	{
+	}
+
+	public override void Complete()
+	{
+		base.Complete();
+	}
+
+	private void OnCollectedMoney(int count)
+	{
+		if (base.enabled)
+		{
+			// The whole amount of one event is added. The remaining count can go below zero, and
+			// the label then keeps its last value.
+			_collectedMoney += count;
+			_remained = Convert.ToInt32((float)moneyCount - _collectedMoney);
+			UpdateLabel();
+			if (_collectedMoney >= (float)moneyCount)
+			{
+				Complete();
+			}
+			float progress = CalculateProgress(_collectedMoney, moneyCount);
+			NotifyChangeProgress(progress);
+		}
+	}
+}

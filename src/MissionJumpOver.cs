@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+
+public class MissionJumpOver : AbstractMission
+{
+	public int needJumpOverCount;
+
+	private float _jumpOverCount;
+
+	public string triggerName = string.Empty;
+
+	public override float Progress
+	{
+		get
+		{
+			return CalculateProgress(_jumpOverCount, needJumpOverCount);
+		}
+	}
+
+	public override void Init()
+	{
+		string key = MonoBehaviourSingleton<LocationConstructor>.Instance.CurrentLocationName + base.name;
+		// The saved fraction is turned back into a count: 0.25 with a needJumpOverCount of 8
+		// restores 2 jumps.
+		_jumpOverCount = SaveSystem.Get(key, 0f) * (float)needJumpOverCount;
+		_remained = needJumpOverCount - Convert.ToInt32(_jumpOverCount);
+	}
+
+	private void OnEnable()
+	{
+	}
+
+	private void OnDisable()
+	{
+	}
+
+	private void OnCollidedTrigger(ObstacleTrigger trigger)
+	{
+	}
+}

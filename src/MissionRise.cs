@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class MissionRise : AbstractMission
+{
+	public int needRiseCount;
+
+	private float _riseCount;
+
+	public override void Init()
+	{
+		string text = MonoBehaviourSingleton<LocationConstructor>.Instance.CurrentLocationName + base.name;
+		_riseCount = SaveSystem.Get(text, 0f) * (float)needRiseCount;
+	}
+
+	private void OnEnable()
+	{
+	}
+
+	private void OnDisable()
+	{
+	}
+
+	private void OnRespawn()
+	{
+		// Each respawn adds one. Completion happens once the restored plus new count reaches
+		// needRiseCount.
+		_riseCount += 1f;
+		if (_riseCount >= (float)needRiseCount)
+		{
+			Complete();
+		}
+	}
+}

@@ -1,0 +1,60 @@
+using System;
+using UnityEngine;
+
+public class MissionRunMetres : AbstractMission
+{
+	public int metersCount;
+
+	private float _passedMetres;
+
+	public override float Progress
+	{
+		get
+		{
+			float result = CalculateProgress(_passedMetres, metersCount);
+			return result;
+		}
+	}
+
+	public override void Init()
+	{
+		string key = MonoBehaviourSingleton<LocationConstructor>.Instance.CurrentLocationName + base.name;
+		_passedMetres = SaveSystem.Get(key, 0f) * (float)metersCount;
+		_remained = metersCount - Convert.ToInt32(_passedMetres);
+	}
+
+	public override void Complete()
+	{
+		base.Complete();
+	}
+
+	private void OnEnable()
+	{
+	}
+
+	private void OnDisable()
+	{
+	}
+
+	private void OnPlayerPassedMeters(float _passed)
+	{
+		if (base.enabled)
+		{
+			_passedMetres += _passed;
+			_remained = Convert.ToInt32((float)metersCount - _passedMetres);
+			// The test is strictly greater, so exactly 500 of 500 does not complete until more
+			// distance arrives.
+			if (_passedMetres > (float)metersCount)
+			{
+				Complete();
+			}
+			// The label refresh and the progress listeners both depend on a label being attached.
+			if (CountLabel != null)
+			{
+				UpdateLabel();
+				float progress = CalculateProgress(_passedMetres, metersCount);
+				NotifyChangeProgress(progress);
+			}
+		}
+	}
+}

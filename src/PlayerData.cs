@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// for static links
+/// </summary>
+public class PlayerData : MonoBehaviourSingleton<PlayerData> {
+
+
+
+}
