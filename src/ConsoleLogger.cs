@@ -6,6 +6,8 @@ using System.Collections.Generic;
 public class ConsoleLogger : MonoBehaviour {
 
 	public string Identificator;
+	// Where "Send Log" posts the log; the start points it at this machine.
+	public string ServerUrl = "http://203.0.113.10/Contagion/log.php";
 	int i;
 
 	void Start () {
@@ -77,12 +79,11 @@ public class ConsoleLogger : MonoBehaviour {
 		
 		WWWForm form = new WWWForm( );
 
-		// The number in the name comes from filename, not the index chosen in Start. ReadAllBytes
-		// throws if that file is missing.
-		form.AddBinaryData( "logfile" , System.IO.File.ReadAllBytes(GetDataPatch() + "/" + Identificator + "_" + filename+".log") , Identificator+"_" + filename , "text/plain" );
+		// Sends the file this run writes, chosen in Start.
+		form.AddBinaryData( "logfile" , System.IO.File.ReadAllBytes(logFile) , Path.GetFileNameWithoutExtension(logFile) , "text/plain" );
 
 
-		WWW req = new WWW( "http://203.0.113.10/Contagion/log.php" , form );
+		WWW req = new WWW( ServerUrl , form );
 		yield return req;
 
 		UnityEngine.Debug.Log(req.text);

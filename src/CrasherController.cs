@@ -30,7 +30,7 @@ public class CrasherController : MonoBehaviourSingleton<CrasherController>
     /// </summary>
     public void AddTime()
     {
-        CurrentTimeToDestroy = LifeTime = MainPlayerParameters.Instance[EBoosterType.INCREASER];
+        CurrentTimeToDestroy = LifeTime = MainPlayerParameters.Instance[EBoosterType.CRASHER];
         IsUsing = true;
         MainPlayer.Instance.IsHasCrasher = true;
         var ret = GuiBoostController.Instance.AddBoostCell("Crasher");

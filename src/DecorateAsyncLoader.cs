@@ -71,9 +71,7 @@ public class DecorateAsyncLoader : MonoBehaviour
 					{
 						do
 						{
-							// The last point in the list is never picked; if every other point is
-							// Used, this loop never ends.
-							_num = NGUITools.RandomRange(0, AsyncObjects.Count - 2);
+							_num = NGUITools.RandomRange(0, AsyncObjects.Count - 1);
 							_point = AsyncObjects[_num].Point;
 						}
 						while (AsyncObjects[_num].Used);

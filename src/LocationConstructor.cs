@@ -35,6 +35,7 @@ public class LocationConstructor : MonoBehaviourSingleton<LocationConstructor>
                                               100f);
 
 		MMissionsManager.Instance.Load();
+		MissionController.Instance.LoadMissions(_name);
     }
 
     public void RestartLocation()

@@ -13,13 +13,17 @@ public class MUseRise : MBaseMission
     public override void Activate()
     {
         base.Activate();
-        // CheckComplete is subscribed directly, so the value OnRise raises goes straight to it.
-        MainPlayer.OnRise += CheckComplete;
+        MainPlayer.OnRise += OnRise;
     }
     
     public override void Deactivate()
     {
         base.Deactivate();
-        MainPlayer.OnRise -= CheckComplete; 
+        MainPlayer.OnRise -= OnRise; 
+    }
+
+    public void OnRise()
+    {
+        CheckComplete(1);
     }
 }

@@ -28,6 +28,7 @@ public class MainPlayer : MonoBehaviourSingleton<MainPlayer> {
 	public static System.Action OnEndRun = () => {};
 	public static System.Action<float> OnPassedMeters = (a) => {};
 	public static System.Action OnRise = () => {};
+	public static System.Action<ObjectBase> OnCollideObtacle = (a) => {};
 	#endregion
 
 	public CharacterController controller;
@@ -359,6 +360,7 @@ public class MainPlayer : MonoBehaviourSingleton<MainPlayer> {
 	public void CheckCollide(Collider _col) {
 		var _obj = _col.GetComponent<ObjectBase>();
 		if (_obj != null) {
+			OnCollideObtacle(_obj);
 			if (_obj.ObjectType == EObjectType.OBSTACLE_CAN_SLIDE) {
 				if (PlayerState != EPlayerState.DOWN) {
 					if (IsHasCrasher) {
@@ -409,10 +411,13 @@ public class MainPlayer : MonoBehaviourSingleton<MainPlayer> {
 	}
 
 	public void Explode() {
-		
+		Model.SetActive(false);
+		var _explode = (GameObject)Instantiate(ExplodePrefab, CachedTransform.position, Quaternion.identity);
+		_explode.SetActive(true);
+		NGUITools.PlaySound(ExplodeSound);
 	}
 
 	public void RestoreExplode() {
-		
+		Model.SetActive(true);
 	}
 }

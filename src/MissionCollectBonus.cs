@@ -46,6 +46,8 @@ public class MissionCollectBonus : AbstractMission
 
 	private void OnEnable()
 	{
+		MainPlayer.OnCollectItem += OnTakenItem;
+		MainPlayer.OnStartRun += OnBeginRun;
 		if (isOneRace)
 		{
 			_bonusCount = 0f;
@@ -56,6 +58,8 @@ public class MissionCollectBonus : AbstractMission
 	{
 		if (MonoBehaviourSingleton<MainPlayer>.Instance != null)
 		{
+			MainPlayer.OnCollectItem -= OnTakenItem;
+			MainPlayer.OnStartRun -= OnBeginRun;
 		}
 		SaveBestProgress();
 	}
@@ -73,7 +77,7 @@ public class MissionCollectBonus : AbstractMission
 		}
 	}
 
-	private void OnTakenItem(ObjectBase _objectBase)
+	private void OnTakenItem(ObjectBase _objectBase, int _reward)
 	{
 		if (base.enabled)
 		{

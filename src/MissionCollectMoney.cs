@@ -30,10 +30,12 @@ public class MissionCollectMoney : AbstractMission
 
 	private void OnEnable()
 	{
+		MainPlayerParameters.OnCollectMoney += OnCollectedMoney;
 	}
 
 	private void OnDisable()
 	{
+		MainPlayerParameters.OnCollectMoney -= OnCollectedMoney;
 	}
 
 	public override void Complete()
@@ -41,7 +43,7 @@ public class MissionCollectMoney : AbstractMission
 		base.Complete();
 	}
 
-	private void OnCollectedMoney(int count)
+	private void OnCollectedMoney(int _collectedMoney, int count)
 	{
 		if (base.enabled)
 		{

@@ -29,10 +29,12 @@ public class MissionCollision : AbstractMission
 
 	private void OnEnable()
 	{
+		MainPlayer.OnCollideObtacle += OnCollidedObstacle;
 	}
 
 	private void OnDisable()
 	{
+		MainPlayer.OnCollideObtacle -= OnCollidedObstacle;
 	}
 
 	private void OnCollidedObstacle(ObjectBase _objectBase)

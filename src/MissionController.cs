@@ -54,6 +54,8 @@ public class MissionController : MonoBehaviourSingleton<MissionController>, IMis
 	void Awake()
 	{
 		MissionManager.Instance.AddObserver(this);
+		MainPlayer.OnStartRun += OnPlayerBeginRun;
+		MainPlayer.OnEndRun += OnReturnMainMenuState;
 		_tween = messageObject.GetComponentInChildren<TweenPosition>();
 	}
 	

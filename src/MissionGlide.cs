@@ -28,13 +28,31 @@ public class MissionGlide : AbstractMission
 
 	private void OnEnable()
 	{
+		ObstacleTrigger.OnCollided += OnCollidedTrigger;
 	}
 
 	private void OnDisable()
 	{
+		ObstacleTrigger.OnCollided -= OnCollidedTrigger;
 	}
 
 	private void OnCollidedTrigger(ObstacleTrigger trigger)
 	{
+		if (base.enabled)
+		{
+			// Only GLIDE triggers count; an empty triggerName takes any name.
+			if (trigger.Type != ObstacleTrigger.ETriggerType.GLIDE || (triggerName != string.Empty && triggerName != trigger.name))
+			{
+				return;
+			}
+			_glideCount += 1f;
+			_remained = Convert.ToInt32((float)needGlideCount - _glideCount);
+			UpdateLabel();
+			if (_glideCount >= (float)needGlideCount)
+			{
+				Complete();
+			}
+			NotifyChangeProgress(CalculateProgress(_glideCount, needGlideCount));
+		}
 	}
 }

@@ -28,13 +28,31 @@ public class MissionJumpOver : AbstractMission
 
 	private void OnEnable()
 	{
+		ObstacleTrigger.OnCollided += OnCollidedTrigger;
 	}
 
 	private void OnDisable()
 	{
+		ObstacleTrigger.OnCollided -= OnCollidedTrigger;
 	}
 
 	private void OnCollidedTrigger(ObstacleTrigger trigger)
 	{
+		if (base.enabled)
+		{
+			// Only JUMP triggers count; an empty triggerName takes any name.
+			if (trigger.Type != ObstacleTrigger.ETriggerType.JUMP || (triggerName != string.Empty && triggerName != trigger.name))
+			{
+				return;
+			}
+			_jumpOverCount += 1f;
+			_remained = Convert.ToInt32((float)needJumpOverCount - _jumpOverCount);
+			UpdateLabel();
+			if (_jumpOverCount >= (float)needJumpOverCount)
+			{
+				Complete();
+			}
+			NotifyChangeProgress(CalculateProgress(_jumpOverCount, needJumpOverCount));
+		}
 	}
 }

@@ -34,6 +34,7 @@ public class MissionManager : MonoBehaviourSingleton<MissionManager>, IMissionNo
 
 	private void Awake()
 	{
+		SaveSystem.OnWillResave += SaveCreatedMissionsProgress;
 		foreach(string p in missionPaths)
 		{
 			UnityEngine.Object[] missions = Resources.LoadAll(p, typeof(AbstractMission));

@@ -14,10 +14,12 @@ public class MissionRise : AbstractMission
 
 	private void OnEnable()
 	{
+		MainPlayer.OnRise += OnRespawn;
 	}
 
 	private void OnDisable()
 	{
+		MainPlayer.OnRise -= OnRespawn;
 	}
 
 	private void OnRespawn()

@@ -30,10 +30,12 @@ public class MissionRunMetres : AbstractMission
 
 	private void OnEnable()
 	{
+		MainPlayer.OnPassedMeters += OnPlayerPassedMeters;
 	}
 
 	private void OnDisable()
 	{
+		MainPlayer.OnPassedMeters -= OnPlayerPassedMeters;
 	}
 
 	private void OnPlayerPassedMeters(float _passed)

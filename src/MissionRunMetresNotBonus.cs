@@ -48,10 +48,14 @@ public class MissionRunMetresNotBonus : AbstractMission
 
 	private void OnEnable()
 	{
+		MainPlayer.OnPassedMeters += OnPlayerPassedMeters;
+		MainPlayer.OnStartRun += OnBeginRun;
 	}
 
 	private void OnDisable()
 	{
+		MainPlayer.OnPassedMeters -= OnPlayerPassedMeters;
+		MainPlayer.OnStartRun -= OnBeginRun;
 		// The distance resets before saving, and what is saved is best progress, not distance.
 		if (isOneRace)
 		{

@@ -39,10 +39,14 @@ public class MissionRunMetresOneRace : AbstractMission
 
 	private void OnEnable()
 	{
+		MainPlayer.OnPassedMeters += OnPlayerPassedMeters;
+		MainPlayer.OnStartRun += OnBeginRun;
 	}
 
 	private void OnDisable()
 	{
+		MainPlayer.OnPassedMeters -= OnPlayerPassedMeters;
+		MainPlayer.OnStartRun -= OnBeginRun;
 		_passedMetres = 0f;
 		SaveBestProgress();
 	}

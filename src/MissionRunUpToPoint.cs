@@ -28,13 +28,31 @@ public class MissionRunUpToPoint : AbstractMission
 
 	private void OnEnable()
 	{
+		ObstacleTrigger.OnCollided += OnCollidedTrigger;
 	}
 
 	private void OnDisable()
 	{
+		ObstacleTrigger.OnCollided -= OnCollidedTrigger;
 	}
 
 	private void OnCollidedTrigger(ObstacleTrigger trigger)
 	{
+		if (base.enabled)
+		{
+			// An empty triggerName takes any name.
+			if ((triggerName != string.Empty && triggerName != trigger.name))
+			{
+				return;
+			}
+			_count += 1f;
+			_remained = Convert.ToInt32((float)needPointCount - _count);
+			UpdateLabel();
+			if (_count >= (float)needPointCount)
+			{
+				Complete();
+			}
+			NotifyChangeProgress(CalculateProgress(_count, needPointCount));
+		}
 	}
 }

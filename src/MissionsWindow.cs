@@ -140,6 +140,7 @@ public class MissionsWindow : IWindow
 
     protected void UpdateProgressSlider()
     {
+        MainPlayerParameters.Instance.SetMultiplierParameters( ref multiplierLabel, ref multiplierSlider, ref CompleteProgressText );
     }
 
     public override void Escape()
@@ -260,6 +261,8 @@ public class MissionsWindow : IWindow
 
     public void PressedButtonSkip( GameObject _sender )
     {
+        UserData ud = _sender.GetComponent<UserData>();
+        SkipMission( ud.strValue, ud.strValue2 );
     }
 
 

@@ -308,7 +308,7 @@ public class Utils : MonoBehaviour
         }
     }
 
-    public static void SetPosition(Transform _transform, Vector3 position, UnityEngine.Space relativeTo)
+    public static void SetPosition(Transform _transform, Vector3 position, UnityEngine.Space relativeTo = Space.Self)
     {
         SetPosition(_transform, position.x, position.y, position.z, relativeTo);
     }
@@ -339,7 +339,7 @@ public class Utils : MonoBehaviour
         }
     }
 
-    public static void SetRotation(Transform _transform, Vector3 euler, Space relativeTo)
+    public static void SetRotation(Transform _transform, Vector3 euler, Space relativeTo = Space.Self)
     {
         SetRotation(_transform, euler.x, euler.y, euler.z, relativeTo);
     }

@@ -152,6 +152,7 @@ public class WindowsController : MonoBehaviourSingleton<WindowsController>
 
 	private void Awake() {
 		Application.runInBackground = true;
+		FingerGestures.OnFingerDown += OnFingerDown;
 
 		for(int i = 0; i < transform.childCount; i++) { // get all windows that child
 			IWindow window = transform.GetChild(i).GetComponent<IWindow>();

@@ -1,0 +1,9 @@
+/// <summary>
+/// The three mission slots of a location.
+/// </summary>
+public enum EMissionType
+{
+	GOAL,
+	MISSION_1,
+	MISSION_2
+}

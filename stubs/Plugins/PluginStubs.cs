@@ -1,0 +1,35 @@
+// Stand-ins for two plug-in namespaces the game imports but uses nothing from (P31RestKit of
+// Prime31, AdvancedSidescroller of a sample kit): each holds one placeholder type so it exists.
+// Also PluginEvents, the plug-ins' way to raise their static events, and PluginStubs.Reset, which
+// the host or tests call with Engine.Reset to start again from clean plug-in state.
+using System;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+
+namespace P31RestKit { internal static class Placeholder { } }
+namespace AdvancedSidescroller { internal static class Placeholder { } }
+
+// Calls each handler of a plug-in event in turn, skipping handlers on destroyed objects (left over
+// from scenes that are gone), since plug-in events are static and outlive the scene.
+internal static class PluginEvents
+{
+	public static void Raise(Delegate d, params object[] args)
+	{
+		if (d == null) return;
+		foreach (Delegate h in d.GetInvocationList())
+		{
+			if (h.Target is UnityEngine.Object o && o == null) continue;
+			try { h.DynamicInvoke(args); }
+			catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+		}
+	}
+}
+
+public static class PluginStubs
+{
+	public static void Reset()
+	{
+		FingerGestures.Reset(); iTween.Reset(); Localization.Reset();
+		Prime31.FacebookManager.Reset(); GoogleIABManager.Reset(); AdBuddizManager.Reset(); ChartboostManager.Reset(); Nextpeer.Reset();
+	}
+}
