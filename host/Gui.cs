@@ -135,7 +135,9 @@ public static class Gui
         var lc = Go("location_00_00", lp.transform).AddComponent<GuiLocationCell>();
         Label(lc.transform, "name", "00_00");
         lc.button = Go("btn_location_00_00", lc.transform).AddComponent<UIImageButton>();
+        Label(lc.button.transform, "Label", "Select");
         lc.checkSprite = Sprite(lc.transform, "check", "check");
+        Label(lc.checkSprite.transform, "Label", "selected"); // the check mark, in placeholder art
         lw.locationCells = new[] { lc };
         Back(lw, "btn_locations_back");
 
@@ -250,7 +252,7 @@ public static class Gui
         var mt = Off(msgSlide.AddComponent<TweenPosition>());
         mt.from = new Vector3(0, 200, 0);
         msg.iconSprite = Sprite(msgSlide.transform, "icon");
-        msg.descText = Label(msgSlide.transform, "text", "");
+        msg.descText = Label(msgSlide.transform, "message", "");
 
         var notGo = Go("Notificator", hud.transform);
         var fps = Label(hud.transform, "fps", "");
@@ -367,6 +369,7 @@ public static class Gui
         it.Cost = 5000;
         it.DragScroll = go.AddComponent<UIDragScrollView>();
         it.DragScroll.scrollView = scroll;
+        Label(go.transform, "name", hat != MainPlayerParameters.EHats.NONE ? hat.ToString() : dress != MainPlayerParameters.EDress.NONE ? dress.ToString() : "no hat");
         var buy = Button(go.transform, "btn_buy_" + name, go, "Buy");
         it.Label = Label(buy.transform, "price", "");
         it.MoneyIcon = Sprite(buy.transform, "coin", "coin").gameObject;

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -20,6 +21,7 @@ public static class Starter
         Directory.CreateDirectory(path);
         Engine.PersistentDataPath = path;
         Engine.Reset();
+        FreshStatics();
         Engine.PersistentDataPath = path;
         Engine.Seed(seed);
         _logServer = logServer ?? "http://127.0.0.1:5080/";
@@ -30,14 +32,36 @@ public static class Starter
         for (int i = 0; i < 5; i++) Engine.Frame();
     }
 
+    // A start is a new process: the plug-ins come back clean and the scripts' static fields start
+    // over as Unity gives them at launch, so a second Boot in one process sees only the saved data.
+    static void FreshStatics()
+    {
+        PluginStubs.Reset();
+        const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        foreach (var t in typeof(MonoBehaviour).Assembly.GetTypes())
+        {
+            if (t.Namespace == "UnityEngine" || !typeof(MonoBehaviour).IsAssignableFrom(t) || t.ContainsGenericParameters) continue;
+            for (var b = t; b != typeof(MonoBehaviour); b = b.BaseType)
+            {
+                var fields = b.GetFields(all).Where(f => !f.IsLiteral).ToArray();
+                if (fields.Any(f => f.IsInitOnly)) continue; // the stand-ins' own registries
+                foreach (var f in fields) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                if (b.TypeInitializer == null) continue;
+                // ConstructorInfo.Invoke does not run a type initializer again; a call to it does.
+                var dm = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, b, true);
+                var il = dm.GetILGenerator();
+                il.Emit(System.Reflection.Emit.OpCodes.Call, b.TypeInitializer);
+                il.Emit(System.Reflection.Emit.OpCodes.Ret);
+                ((Action)dm.CreateDelegate(typeof(Action)))();
+            }
+        }
+    }
+
     static void SetLogServer()
     {
         foreach (var go in Engine.AllLive())
             foreach (var logger in go.GetComponents<ConsoleLogger>())
-            {
-                // TODO(lead): enable once ConsoleLogger has the ServerUrl field.
-                // logger.ServerUrl = _logServer;
-            }
+                logger.ServerUrl = _logServer;
     }
 
     public static string Do(string command)
@@ -58,9 +82,10 @@ public static class Starter
                     if (a.Length < 3) return "usage: send NAME METHOD";
                     var go = FindGo(a[1], true) ?? FindGo(a[1], false);
                     if (go == null) return "no object named " + a[1];
+                    string path = PathOf(go);
                     go.SendMessage(a[2]);
                     Engine.Frame();
-                    return "sent " + a[2] + " to " + PathOf(go);
+                    return "sent " + a[2] + " to " + path;
                 }
                 case "swipe": return a.Length < 2 ? "usage: swipe up|down|left|right" : Swipe(a[1].ToLowerInvariant());
                 case "tap":
@@ -110,9 +135,13 @@ public static class Starter
     {
         var go = FindGo(name, true);
         if (go == null) return FindGo(name, false) != null ? name + " is not active" : "no object named " + name;
+        // NGUI hits only enabled colliders: a disabled button takes no click.
+        var col = go.GetComponent<Collider>();
+        string path = PathOf(go);
+        if (col != null && !col.enabled) return path + " is disabled";
         go.SendMessage("OnClick");
         Engine.Frame();
-        return "clicked " + PathOf(go);
+        return "clicked " + path;
     }
 
     // A drag of about 100 px from the screen centre: the NGUI press/drag/release on the swipe
@@ -197,7 +226,7 @@ public static class Starter
         foreach (UILabel l in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
         {
             if (!l.enabled || !l.gameObject.activeInHierarchy || string.IsNullOrEmpty(l.text)) continue;
-            string group = "other";
+            string group = l.transform.root.name;
             for (var t = l.transform; t != null; t = t.parent)
                 if (t.GetComponent<IWindow>() != null || t.parent != null && t.parent.GetComponent<UIRoot>() != null)
                 { group = t.name; break; }

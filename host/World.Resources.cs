@@ -70,9 +70,12 @@ public static partial class World
             t.layer = GroundLayer;
             Item<TerrainBase>(t, EObjectType.TERRAIN_TURN, V(s * 10, -0.5f, -7), V(32, 1, 86), false);
             var bz = t.AddComponent<Bezier>();
-            bz.P0 = V(0, 0, -8); bz.P1 = V(0, 0, 30); bz.P2 = V(s * 20, 0, 30);
+            // The curve and its trigger start 14 past the pivot: the straight before the turn (ending
+            // 50 behind the pivot) has left the location volume (60 behind the player) by then, so
+            // it is dropped while the turn is pending, as LocationBase expects.
+            bz.P0 = V(0, 0, 14); bz.P1 = V(0, 0, 30); bz.P2 = V(s * 20, 0, 30);
             bz.length = CurveLength(bz);
-            var trig = Go("TurnTrigger", t.transform, V(0, 0, -8));
+            var trig = Go("TurnTrigger", t.transform, V(0, 0, 14));
             var tt = trig.AddComponent<TurnTrigger>();
             tt.IsRotate = s * 90; tt.Switch = s; tt.Line = bz;
             Box(trig, V(0, 1, 0), V(12, 4, 2), true);
@@ -208,14 +211,14 @@ public static partial class World
             Core<MissionRunMetres>("Goals", "GoalRun1000", "Captain", true, "core_run_metres", "icon_run", "Run 1000 m", m => m.metersCount = 1000),
             Core<MissionCollectMoney>("Goals", "GoalMoney300", "Captain", true, "core_collect_money", "icon_coins", "Collect 300 coins", m => m.moneyCount = 300),
         };
-        var steve = new[]
+        var sailor = new[]
         {
             Core<MissionRunMetresNotBonus>("Side", "RunNoBonus300", "Sailor", false, "core_run_no_bonus", "icon_run", "Run 300 m without boosters", m => m.metersCount = 300),
             Core<MissionCollectBonus>("Side", "CollectMagnets2", "Sailor", false, "core_collect_bonus", "icon_magnet", "Pick up 2 magnets", m => { m.needBonusCount = 2; m.itemName = "MagnitContainer"; m.isOneRace = false; }),
             Core<MissionJumpOver>("Side", "JumpOver5", "Sailor", false, "core_jump_over", "icon_jump", "Jump over 5 barriers", m => { m.needJumpOverCount = 5; m.triggerName = "JumpTrigger"; }),
             Core<MissionRunMetresOneRace>("Side", "RunOneRace500", "Sailor", false, "core_run_one_race", "icon_run", "Run 500 m in one race", m => m.metersCount = 500),
         };
-        var alex = new[]
+        var fisher = new[]
         {
             Core<MissionGlide>("Side", "Glide5", "Fisher", false, "core_glide", "icon_slide", "Slide under 5 bars", m => { m.needGlideCount = 5; m.triggerName = "SlideTrigger"; }),
             Core<MissionRise>("Side", "Rise3", "Fisher", false, "core_rise", "icon_rise", "Rise again 3 times", m => m.needRiseCount = 3),
@@ -224,9 +227,9 @@ public static partial class World
         };
         var holder = Prefab("MissionSet/00_00").AddComponent<HolderMissions>();
         holder.locationName = "00_00";
-        var creeper = new HolderMissions.Person { name = "Captain", missions = goals };
-        holder.persons = new[] { creeper, new HolderMissions.Person { name = "Sailor", missions = steve }, new HolderMissions.Person { name = "Fisher", missions = alex } };
-        holder.goalPerson = creeper;
+        var captain = new HolderMissions.Person { name = "Captain", missions = goals };
+        holder.persons = new[] { captain, new HolderMissions.Person { name = "Sailor", missions = sailor }, new HolderMissions.Person { name = "Fisher", missions = fisher } };
+        holder.goalPerson = captain;
     }
 
     static void GuiAndLooks()
@@ -242,6 +245,7 @@ public static partial class World
         gmp.showTweener = show; gmp.upTweener = upT; gmp.isShowProgress = true;
         gmp.countLabel = Go("Count", up.transform).AddComponent<UILabel>();
         gmp.textLebel = Go("Text", up.transform).AddComponent<UILabel>();
+        gmp.textLebel.text = "Mission complete"; // the card's own caption; AddMissionProgress writes over it
         gmp.iconSprite = Go("Icon", up.transform).AddComponent<UISprite>();
         gmp.progressSprite = Go("Progress", up.transform).AddComponent<UISprite>();
 

@@ -155,9 +155,11 @@ public static partial class World
         body = Look(Go("Body", Model.transform, V(0, 1, 0)), new Material { name = "Dress" });
 
         var lo = Go("LocationObject", Player.transform, Zero, "LocationObject", IgnoreRaycast);
-        Box(lo, V(0, 1, -25), V(14, 6, 70), true);
+        // Tall enough that a jump does not lift it off the terrain (which would recycle the piece underfoot).
+        Box(lo, V(0, 1, -25), V(14, 20, 70), true);
 
         var shadow = Go("Shadow", Player.transform, V(0, 0.1f, 0));
+        shadow.transform.localScale = V(10, 10, 1); // a quad; PlayerShadow shrinks x and y by 6 a unit of height
         Look(shadow, new Material { name = "Shadow", color = new Color(0, 0, 0, 0.5f) });
         shadow.AddComponent<PlayerShadow>().raycastMask = 1 << GroundLayer;
 
@@ -182,6 +184,10 @@ public static partial class World
         pc.target = Player.transform;
         pc.distance = 8; pc.height = 4; pc.heightDamping = 2; pc.rotationDamping = 3;
         pc.NeedDistance = 8; pc.DistDamp = 1; pc.RotateSmooth = 3;
+
+        // The sun eases in depth toward the player for its first 2 s (FollowToObject), then stays.
+        var sun = Go("Sun", null, V(20, 30, -40));
+        sun.AddComponent<FollowToObject>().target = Player.transform;
 
         pcc.cameraSmoothFollow = pc;
         pcc.playerOrientObject = Model;

@@ -86,11 +86,11 @@ public class CustomizeItem : MonoBehaviour
             // Picking the hat already worn does nothing: no charge, no save.
             if ( HatType != MainPlayerParameters.Instance.ActiveHat )
             {
-                if ( MainPlayerParameters.Instance.Money <= Cost )
-                    return;
                 if ( HatType != MainPlayerParameters.EHats.NONE )
                     if ( !MainPlayerParameters.Instance.HavingHats[(int)HatType] )
                     {
+                        if ( MainPlayerParameters.Instance.Money < Cost )
+                            return;
                         MainPlayerParameters.Instance.HavingHats[(int)HatType] = true;
                         MainPlayerParameters.Instance.Money -= Cost;
                     }

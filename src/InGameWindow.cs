@@ -19,11 +19,14 @@ public class InGameWindow : IWindow
     public override void OnEnable()
     {
         base.OnEnable();
-        // Each time the window is shown, the run statistics are reset and both counters start at
-        // "0".
-        MainPlayerParameters.Instance.Restart();
-        moneyLable.text = "0";
-        scoreLable.text = "0";
+        // Each time the window is shown for a new run, the run statistics are reset and both
+        // counters start at "0"; back from respawn the run goes on with its score and money.
+        if ( WindowsController.Instance.previousState != ScreenState.RESPAWN )
+        {
+            MainPlayerParameters.Instance.Restart();
+            moneyLable.text = "0";
+            scoreLable.text = "0";
+        }
         // The score label is polled every 0.2 s instead of on every meter. OnDisable stops this
         // loop.
         StartCoroutine( UpdateScore() );

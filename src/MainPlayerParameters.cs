@@ -222,6 +222,7 @@ public class MainPlayerParameters : MonoBehaviourSingleton<MainPlayerParameters>
 	public void SkipMission(int _num) {
 		if (_num < 1 || _num > 2)
 			return;
+		Missions[_num].Deactivate();
 		Missions[_num].Complete(true);
 	}
 

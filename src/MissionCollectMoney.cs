@@ -43,7 +43,7 @@ public class MissionCollectMoney : AbstractMission
 		base.Complete();
 	}
 
-	private void OnCollectedMoney(int _collectedMoney, int count)
+	private void OnCollectedMoney(int _total, int count)
 	{
 		if (base.enabled)
 		{

@@ -6,6 +6,14 @@ public class MissionRise : AbstractMission
 
 	private float _riseCount;
 
+	public override float Progress
+	{
+		get
+		{
+			return CalculateProgress(_riseCount, needRiseCount);
+		}
+	}
+
 	public override void Init()
 	{
 		string text = MonoBehaviourSingleton<LocationConstructor>.Instance.CurrentLocationName + base.name;

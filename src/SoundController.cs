@@ -19,6 +19,7 @@ public class SoundController : MonoBehaviourSingleton<SoundController>
         if (false == _savedOption.GetBool())
         {
             this.enabled = false;
+            OnDisable();
         }
     }
 

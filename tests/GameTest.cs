@@ -3,7 +3,6 @@
 // that the game's code logged.
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -18,7 +17,12 @@ public abstract class GameTest : IDisposable
     protected void Boot(int seed = 1, string logServer = "http://127.0.0.1:9/") => Starter.Boot(Data, seed, logServer);
 
     // Runs the commands in order and returns what the last one said.
-    protected string Do(params string[] commands) => commands.Select(Starter.Do).LastOrDefault();
+    protected string Do(params string[] commands)
+    {
+        string said = null;
+        foreach (var c in commands) said = Starter.Do(c);
+        return said;
+    }
 
     // A second start on the same data folder, as the phone does after the game was closed.
     protected void Restart(int seed = 1) { Do("quit"); Boot(seed); }

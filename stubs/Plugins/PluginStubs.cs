@@ -29,7 +29,7 @@ public static class PluginStubs
 {
 	public static void Reset()
 	{
-		FingerGestures.Reset(); iTween.Reset(); Localization.Reset();
+		FingerGestures.Reset(); iTween.Reset(); Localization.Reset(); NGUITools.soundVolume = 1f;
 		Prime31.FacebookManager.Reset(); GoogleIABManager.Reset(); AdBuddizManager.Reset(); ChartboostManager.Reset(); Nextpeer.Reset();
 	}
 }

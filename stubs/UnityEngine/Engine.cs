@@ -183,7 +183,7 @@ namespace UnityEngine
                       .Where(m => m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition).OrderBy(m => m.GetParameters().Length).FirstOrDefault();
             return methods[(t, name)] = mi;
         }
-        static void Message(Component c, string name) { var mi = FindMethod(c.GetType(), name); if (mi != null) Call(c, mi, null); }
+        internal static void Message(Component c, string name) { var mi = FindMethod(c.GetType(), name); if (mi != null) Call(c, mi, null); }
         internal static object Call(object target, MethodInfo mi, object arg)
         {
             try

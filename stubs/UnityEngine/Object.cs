@@ -38,7 +38,15 @@ namespace UnityEngine
         }
         public static Object FindObjectOfType(Type t) => Engine.FindLive(t).FirstOrDefault();
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object[] FindObjectsOfType(Type t) => Engine.FindLive(t).ToArray();
+        // Like Unity, the array is of the asked type, so `FindObjectsOfType(typeof(T)) as T[]` works.
+        public static Object[] FindObjectsOfType(Type t)
+        {
+            var live = Engine.FindLive(t).ToArray();
+            if (!typeof(Object).IsAssignableFrom(t)) return live;
+            var a = (Object[])Array.CreateInstance(t, live.Length);
+            Array.Copy(live, a, live.Length);
+            return a;
+        }
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindLive(typeof(T)).Cast<T>().ToArray();
     }
 

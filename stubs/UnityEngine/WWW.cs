@@ -22,7 +22,9 @@ namespace UnityEngine
         public string text { get; private set; } = "";
         public string error { get; private set; }
         public byte[] bytes { get; private set; } = new byte[0];
-        public bool isDone => task.IsCompleted;
+        // The frame loop does not sleep, so game time does not cover a request's real time: the
+        // first look at isDone waits for the answer (at most the client's timeout).
+        public bool isDone => task.Wait(client.Timeout);
         public float progress => isDone ? 1 : 0;
         public WWW(string url) : this(url, (WWWForm)null) { }
         public WWW(string url, WWWForm form) { this.url = url; task = Task.Run(() => Send(form)); }
