@@ -11,7 +11,6 @@ public abstract class UITweener : MonoBehaviour
 	float _factor, _dir = 1f, _start, _last;
 	bool _started;
 
-	public float tweenFactor { get => _factor; set => _factor = Mathf.Clamp01(value); }
 
 	public void OnEnable() { _last = Time.realtimeSinceStartup; }
 

@@ -66,7 +66,6 @@ namespace Prime31
 		internal static bool open, publish;
 
 		public static void init() { Debug.Log("Facebook: init"); }
-		public static bool isSessionValid() => open;
 
 		public static void loginWithReadPermissions(string[] permissions)
 		{

@@ -14,7 +14,6 @@ namespace UnityEngine
         public int layer;
         public Transform transform { get; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -22,14 +21,12 @@ namespace UnityEngine
             comps.Add(transform);
             Engine.objects.Add(this);
         }
-        public GameObject gameObject => this;
         public bool activeSelf => activeSelf0;
         public bool activeInHierarchy { get { for (var t = transform; t != null; t = t.p) if (!t.go.activeSelf0) return false; return true; } }
         internal bool IsAsset => transform.root.go.asset;
         public void SetActive(bool v) { if (activeSelf0 == v) return; activeSelf0 = v; Engine.Refresh(this); }
         public void SetActiveRecursively(bool v) { Walk(this, g => g.activeSelf0 = v); Engine.Refresh(this); }
         static void Walk(GameObject g, Action<GameObject> a) { a(g); foreach (var c in g.transform.children.ToArray()) Walk(c.go, a); }
-        public bool CompareTag(string t) => tag == t;
 
         public Component AddComponent(Type t)
         {
@@ -44,14 +41,11 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component GetComponent(Type t) { foreach (var c in comps) if (!c.destroyed && t.IsInstanceOfType(c)) return c; return null; }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(string type) => comps.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
         public Component[] GetComponents(Type t) => comps.Where(c => !c.destroyed && t.IsInstanceOfType(c)).ToArray();
         public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
-        public Component GetComponentInChildren(Type t) => GetComponentInChildren(t, false);
         public Component GetComponentInChildren(Type t, bool includeInactive) => InChildren(t, includeInactive).FirstOrDefault();
         public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) => InChildren(t, includeInactive).ToArray();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => InChildren(typeof(T), includeInactive).Cast<T>().ToArray();
         internal IEnumerable<Component> InChildren(Type t, bool inactive)
         {
             if (!inactive && !activeInHierarchy) yield break;
@@ -62,17 +56,10 @@ namespace UnityEngine
 
         public void SendMessage(string method) => SendMessage(method, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string method, object value) => SendMessage(method, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string method, SendMessageOptions o) => SendMessage(method, null, o);
         public void SendMessage(string method, object value, SendMessageOptions o)
         {
             if (!Engine.Send(this, method, value) && o == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
-        }
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            Walk(this, g => any |= Engine.Send(g, method, value));
-            if (!any && o == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + method + " has no receiver!");
         }
 
         public static GameObject Find(string n)
@@ -86,13 +73,10 @@ namespace UnityEngine
             }
             return Engine.Live().FirstOrDefault(g => g.name == n && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string t) => Engine.Live().FirstOrDefault(g => g.tag == t && g.activeInHierarchy);
-        public static GameObject FindGameObjectWithTag(string t) => FindWithTag(t);
 
         public Renderer renderer => GetComponent<Renderer>();
         public Collider collider => GetComponent<Collider>();
         public AudioSource audio => GetComponent<AudioSource>();
         public Camera camera => GetComponent<Camera>();
-        public Animation animation => GetComponent<Animation>();
     }
 }

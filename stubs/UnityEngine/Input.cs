@@ -10,10 +10,6 @@ namespace UnityEngine
         internal static bool mouseDown, wasDown, nowDown;
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-        public static bool GetKey(KeyCode k) => down.Contains(k);
-        public static bool GetMouseButton(int b) => b == 0 && nowDown;
-        public static bool GetMouseButtonDown(int b) => b == 0 && nowDown && !wasDown;
-        public static bool GetMouseButtonUp(int b) => b == 0 && !nowDown && wasDown;
         internal static void BeginFrame() { down.Clear(); down.UnionWith(pressed); pressed.Clear(); wasDown = nowDown; nowDown = mouseDown; }
         internal static void EndFrame() => down.Clear();
         internal static void Clear() { pressed.Clear(); down.Clear(); mouseDown = wasDown = nowDown = false; mousePosition = Vector3.zero; }

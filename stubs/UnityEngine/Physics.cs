@@ -34,7 +34,6 @@ namespace UnityEngine
         public Vector3 center;
         public float height = 2, radius = 0.5f;
         public bool isGrounded { get; private set; }
-        public Vector3 velocity { get; private set; }
         public override Bounds bounds => Box(center, new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2));
         public CollisionFlags Move(Vector3 motion)
         {
@@ -43,7 +42,6 @@ namespace UnityEngine
             float bottom = bounds.min.y;
             if (bottom < 0) t.position += new Vector3(0, -bottom, 0);
             isGrounded = bottom <= 1e-4f;
-            velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
             return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
     }
@@ -113,10 +111,6 @@ namespace UnityEngine
             }
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-            => Cast(origin, direction, 0, out _, maxDistance, layerMask);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-            => Cast(origin, direction, 0, out hit, maxDistance, layerMask);
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
             => Cast(ray.origin, ray.direction, 0, out hit, maxDistance, layerMask);
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)

@@ -7,8 +7,6 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         public int nameHash;
-        public float normalizedTime;
-        public bool IsName(string name) => Animator.StringToHash(name) == nameHash || Animator.StringToHash("Base Layer." + name) == nameHash;
     }
 
     // Bool parameters; a bool set true makes "Base Layer.<name>" the current state for stateLength seconds
@@ -26,12 +24,11 @@ namespace UnityEngine
             if (v) { state = "Base Layer." + name; param = name; since = Time.time; }
         }
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
-        public void Play(string name) { state = name.Contains('.') ? name : "Base Layer." + name; param = null; since = Time.time; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
         {
             if (state != null && ((param != null && !GetBool(param)) || (Time.time - since) * speed >= stateLength)) state = null;
             var s = state ?? defaultState;
-            return new AnimatorStateInfo { nameHash = StringToHash(s), normalizedTime = state == null ? 0 : (Time.time - since) * speed / stateLength };
+            return new AnimatorStateInfo { nameHash = StringToHash(s) };
         }
     }
 
@@ -43,7 +40,6 @@ namespace UnityEngine
         public string name;
         public float length = 1, speed = 1;
         public float time { get => (Time.time - start) * speed; set => start = Time.time - (speed == 0 ? 0 : value / speed); }
-        public float normalizedTime { get => length > 0 ? time / length : 1; set => time = value * length; }
     }
 
     // A clip plays for its length (scaled time, divided by its speed).
@@ -63,9 +59,7 @@ namespace UnityEngine
                 return s;
             }
         }
-        public bool Play() => clip != null && Play(clip.name);
         public bool Play(string name) { cur = this[name]; cur.time = 0; return true; }
-        public void CrossFade(string name) => Play(name);
         public void CrossFade(string name, float fade) => Play(name);
         public void Stop() => cur = null;
         public bool IsPlaying(string name) => cur != null && cur.name == name && isPlaying;
@@ -74,17 +68,14 @@ namespace UnityEngine
 
     public class AudioClip : Object { public float length = 1; }
 
-    // Plays on unscaled time; a clip ends after its length unless it loops.
+    // Keeps what the game sets; Play and PlayOneShot make no sound.
     public class AudioSource : Behaviour
     {
-        [NonSerialized] float start; [NonSerialized] bool playing;
         public AudioClip clip;
         public float volume = 1, pitch = 1;
-        public bool mute, loop;
-        public void Play() { playing = true; start = Time.realtimeSinceStartup; }
-        public void Stop() => playing = false;
+        public bool loop;
+        public void Play() { }
         public void PlayOneShot(AudioClip c, float volumeScale = 1) { }
-        public bool isPlaying => playing && (loop || clip == null || Time.realtimeSinceStartup - start < clip.length / Math.Max(pitch, 0.01f));
     }
 
     public class Texture : Object { public int width = 1, height = 1; }
@@ -96,7 +87,7 @@ namespace UnityEngine
         public Color color = Color.white;
         public Material() { }
         public Material(Material m) { name = m.name; color = m.color; foreach (var kv in m.textures) textures[kv.Key] = kv.Value; }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
+        public Texture mainTexture { get => GetTexture("_MainTex"); }
         public void SetTexture(string prop, Texture t) => textures[prop] = t;
         public Texture GetTexture(string prop) => textures.TryGetValue(prop, out var t) ? t : null;
     }
@@ -106,11 +97,9 @@ namespace UnityEngine
     {
         [NonSerialized] Material inst;
         public Material sharedMaterial;
-        public bool enabled { get => en; set => en = value; }
         public Material material
         {
             get { if (inst == null) inst = sharedMaterial != null ? new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)" } : new Material(); return inst; }
-            set { inst = value; sharedMaterial = value; }
         }
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
@@ -123,7 +112,6 @@ namespace UnityEngine
         public int cullingMask = -1;
         public float aspect => (float)Screen.width / Screen.height;
         public static Camera main { get { foreach (Camera c in Engine.FindLive(typeof(Camera))) if (c.enabled && c.CompareTag("MainCamera")) return c; return null; } }
-        public static Camera[] allCameras => Array.FindAll(Array.ConvertAll(Object.FindObjectsOfType(typeof(Camera)), o => (Camera)o), c => c.enabled);
         float HalfH(float z) => orthographic ? orthographicSize : MathF.Tan(fieldOfView * Mathf.Deg2Rad / 2) * z;
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
@@ -135,11 +123,6 @@ namespace UnityEngine
             var l = Quaternion.Inverse(transform.rotation) * (w - transform.position);
             float hh = HalfH(l.z); if (hh == 0) hh = 1e-6f;
             return new Vector3((l.x / (hh * aspect) + 1) / 2 * Screen.width, (l.y / hh + 1) / 2 * Screen.height, l.z);
-        }
-        public Ray ScreenPointToRay(Vector3 p)
-        {
-            var o = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane));
-            return new Ray(o, orthographic ? transform.forward : o - transform.position);
         }
     }
 

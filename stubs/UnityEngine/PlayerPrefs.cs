@@ -59,7 +59,6 @@ namespace UnityEngine
         public static float GetFloat(string k, float def = 0) => D.TryGetValue(k, out var v) && v is float f ? f : def;
         public static string GetString(string k, string def = "") => D.TryGetValue(k, out var v) && v is string s ? s : def;
         public static bool HasKey(string k) => D.ContainsKey(k);
-        public static void DeleteKey(string k) { if (D.Remove(k)) Save(); }
         public static void DeleteAll() { D.Clear(); Save(); }
     }
 }

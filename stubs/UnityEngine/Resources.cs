@@ -7,7 +7,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
         public TextAsset(string text) { this.text = text; }
     }
 
@@ -26,8 +25,6 @@ namespace UnityEngine
             foreach (var (p, a) in Engine.resources) if (p == path && !a.destroyed) { var r = As(a, t); if (r != null) return r; }
             return null;
         }
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
         public static Object[] LoadAll(string path, Type t)
         {
             path = path.Trim('/');

@@ -21,8 +21,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => p == null ? ls : Vector3.Scale(p.lossyScale, ls);
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Transform parent { get => p; set => SetParent(value, true); }
         public Transform root { get { var t = this; while (t.p != null) t = t.p; return t; } }
@@ -30,7 +28,6 @@ namespace UnityEngine
         public Transform GetChild(int i) => children[i];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
-        public void SetParent(Transform parent) => SetParent(parent, true);
         public void SetParent(Transform parent, bool worldPositionStays)
         {
             if (parent == p) return;
@@ -47,7 +44,6 @@ namespace UnityEngine
             }
             Engine.Refresh(gameObject);
         }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
         public Transform Find(string n)
         {
             var t = this;
@@ -66,13 +62,9 @@ namespace UnityEngine
             var l = Quaternion.Inverse(lr) * ((p == null ? w : p.InverseTransformPoint(w)) - lp);
             return new Vector3(ls.x == 0 ? 0 : l.x / ls.x, ls.y == 0 ? 0 : l.y / ls.y, ls.z == 0 ? 0 : l.z / ls.z);
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
         public void Translate(Vector3 v) => Translate(v, Space.Self);
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
         public void Translate(Vector3 v, Space s) => position += s == Space.Self ? rotation * v : v;
-        public void Rotate(Vector3 e) => Rotate(e, Space.Self);
-        public void Rotate(Vector3 e, Space s) { var q = Quaternion.Euler(e); if (s == Space.Self) lr = lr * q; else rotation = q * rotation; }
-        public void LookAt(Vector3 w) { var d = w - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d); }
     }
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
     public class WWWForm
     {
         internal readonly List<(string name, string value, byte[] data, string file, string mime)> fields = new List<(string, string, byte[], string, string)>();
-        public void AddField(string name, string value) => fields.Add((name, value, null, null, null));
-        public void AddField(string name, int value) => AddField(name, value.ToString());
         public void AddBinaryData(string name, byte[] data, string fileName = null, string mimeType = null) => fields.Add((name, null, data, fileName ?? name + ".dat", mimeType ?? "application/octet-stream"));
     }
 
@@ -25,8 +23,6 @@ namespace UnityEngine
         // The frame loop does not sleep, so game time does not cover a request's real time: the
         // first look at isDone waits for the answer (at most the client's timeout).
         public bool isDone => task.Wait(client.Timeout);
-        public float progress => isDone ? 1 : 0;
-        public WWW(string url) : this(url, (WWWForm)null) { }
         public WWW(string url, WWWForm form) { this.url = url; task = Task.Run(() => Send(form)); }
         async Task Send(WWWForm form)
         {
