@@ -162,12 +162,8 @@ public static class Starter
         Engine.SetMouse(c, true);
         FingerGestures.RaiseFingerDown(0, c);
         FingerGestures.RaiseFingerDragBegin(0, c, c);
-        if (surface != null)
-        {
-            // NGUI's press on the surface; without a press trigger wired there, the press itself.
-            surface.gameObject.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-            if (!surface.StartSwipe) surface.gameObject.SendMessage("Press");
-        }
+        // NGUI's press on the swipe surface.
+        if (surface != null) surface.gameObject.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
         Engine.Frame();
         const int steps = 4;
         var step = d * (100f / steps);
@@ -181,11 +177,7 @@ public static class Starter
             Engine.Frame();
         }
         Engine.SetMouse(pos, false);
-        if (surface != null)
-        {
-            surface.gameObject.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-            if (surface.StartSwipe) surface.gameObject.SendMessage("Release");
-        }
+        if (surface != null) surface.gameObject.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         Engine.Frame();
         return "swiped " + dir + (surface == null ? " (no swipe surface)" : "");
     }
