@@ -9,19 +9,13 @@ using System.Runtime.ExceptionServices;
 namespace P31RestKit { internal static class Placeholder { } }
 namespace AdvancedSidescroller { internal static class Placeholder { } }
 
-// Calls each handler of a plug-in event in turn, skipping handlers on destroyed objects (left over
-// from scenes that are gone), since plug-in events are static and outlive the scene.
+// Calls the handlers of a plug-in event, as the plug-in does.
 internal static class PluginEvents
 {
 	public static void Raise(Delegate d, params object[] args)
 	{
-		if (d == null) return;
-		foreach (Delegate h in d.GetInvocationList())
-		{
-			if (h.Target is UnityEngine.Object o && o == null) continue;
-			try { h.DynamicInvoke(args); }
-			catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
-		}
+		try { d?.DynamicInvoke(args); }
+		catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
 	}
 }
 
