@@ -22,6 +22,9 @@ public class ServicesTests : GameTest
         return log.ToString();
     }
 
+    // The Facebook stand-in's board file in this test's data folder.
+    void Board(string lines) => File.WriteAllText(Path.Combine(Data, "facebook-scores.txt"), lines);
+
     static void InOrder(string text, params string[] parts)
     {
         int at = -1;
@@ -37,8 +40,7 @@ public class ServicesTests : GameTest
     public void LeaderboardListsFriendsSortedAndTransliteratedInTopAndResults()
     {
         Boot();
-        Facebook.AddFriendScore("2", "Анна", 90);
-        Facebook.AddFriendScore("3", "Щука", 5000);
+        Board("2\tАнна\t90\n3\tЩука\t5000\n");
         Do("wait 3", "click btn_top", "wait 1", "click btn_top_login", "wait 2", "click btn_top_back", "wait 1", "click btn_top", "wait 1");
         string top = Do("show");
         Assert.DoesNotContain("btn_top_login", top);
@@ -56,11 +58,11 @@ public class ServicesTests : GameTest
     public void OwnServerScoreRaisesTheBestScoreAndALowerOneIsPostedAgain()
     {
         Boot();
-        Facebook.AddFriendScore(FacebookCombo.UserId, "Player", 900);
+        Board(FacebookCombo.UserId + "\tPlayer\t900\n");
         Do("wait 3", "click btn_top", "wait 1", "click btn_top_login", "wait 2", "click btn_top_back", "wait 1");
         Assert.Contains("best_score: 900", Do("show"));
 
-        Facebook.AddFriendScore(FacebookCombo.UserId, "Player", 10);
+        Board(FacebookCombo.UserId + "\tPlayer\t10\n");
         Do("click btn_top", "wait 1", "click btn_top_back", "wait 1", "click btn_top", "wait 1");
         InOrder(Do("show"), "[Top]", "name: Player", "score: 900");
     }

@@ -1,9 +1,11 @@
 // Stand-in for Prime31's Facebook plug-in (namespace Prime31): FacebookCombo's login chain raising
 // FacebookManager's events, Facebook.instance's graph requests ("me" and "<app>/scores", answered
-// from the scores postScore stored and the friends a host or test added) and blank avatars.
+// from the board file) and blank avatars. The board is facebook-scores.txt in the persistent data
+// folder, one line a user: id, name, score, tab-separated; postScore writes the player's line there.
 // Everything answers at once; the user is FacebookCombo.UserId / UserName.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 namespace Prime31
@@ -51,7 +53,6 @@ namespace Prime31
 			preLoginSucceededEvent = sessionOpenedEvent = reauthorizationSucceededEvent = null;
 			reauthorizationFailedEvent = loginFailedEvent = graphRequestFailedEvent = null;
 			FacebookCombo.open = FacebookCombo.publish = false;
-			Facebook.ClearScores();
 		}
 		internal static void PreLogin() => PluginEvents.Raise(preLoginSucceededEvent);
 		internal static void Opened() => PluginEvents.Raise(sessionOpenedEvent);
@@ -88,11 +89,20 @@ namespace Prime31
 	public class Facebook
 	{
 		public static Facebook instance = new Facebook();
-		static readonly Dictionary<string, KeyValuePair<string, int>> scores = new Dictionary<string, KeyValuePair<string, int>>();
+		static string BoardPath => Path.Combine(Application.persistentDataPath, "facebook-scores.txt");
 
-		// Host/test hook: a friend (or the player, by FacebookCombo.UserId) with a score on the board.
-		public static void AddFriendScore(string id, string name, int score) { scores[id] = new KeyValuePair<string, int>(name, score); }
-		public static void ClearScores() { scores.Clear(); }
+		// id -> (name, score); no file is an empty board.
+		static Dictionary<string, KeyValuePair<string, int>> ReadBoard()
+		{
+			var board = new Dictionary<string, KeyValuePair<string, int>>();
+			if (!File.Exists(BoardPath)) return board;
+			foreach (var line in File.ReadAllLines(BoardPath))
+			{
+				var f = line.Split('\t');
+				if (f.Length == 3 && int.TryParse(f[2], out int score)) board[f[0]] = new KeyValuePair<string, int>(f[1], score);
+			}
+			return board;
+		}
 
 		public void graphRequest(string path, HTTPVerb verb, Action<string, object> completion) => graphRequest(path, verb, null, completion);
 
@@ -109,7 +119,7 @@ namespace Prime31
 			else if (path.EndsWith("/scores"))
 			{
 				var data = new List<object>();
-				foreach (var s in scores)
+				foreach (var s in ReadBoard())
 					data.Add(new Dictionary<string, object> {
 						{ "user", new Dictionary<string, object> { { "id", s.Key }, { "name", s.Value.Key } } },
 						{ "score", s.Value.Value } });
@@ -123,7 +133,14 @@ namespace Prime31
 		public void postScore(int score, Action<bool> completion)
 		{
 			bool ok = FacebookCombo.open && FacebookCombo.publish;
-			if (ok) scores[FacebookCombo.UserId] = new KeyValuePair<string, int>(FacebookCombo.UserName, score);
+			if (ok)
+			{
+				var board = ReadBoard();
+				board[FacebookCombo.UserId] = new KeyValuePair<string, int>(FacebookCombo.UserName, score);
+				var lines = new List<string>();
+				foreach (var u in board) lines.Add(u.Key + "\t" + u.Value.Key + "\t" + u.Value.Value);
+				File.WriteAllLines(BoardPath, lines);
+			}
 			Debug.Log("Facebook: post score " + score + (ok ? "" : " refused"));
 			if (completion != null) completion(ok);
 		}
