@@ -21,10 +21,13 @@ public class MSpendMeters : MBaseMission
         MainPlayer.OnPassedMeters -= OnPassedMeters;
     }
 
+    private float _meters;
+
     public void OnPassedMeters(float _distance)
     {
-        // The cast truncates every event separately, so fractions are dropped: 0.9 m per event
-        // adds nothing.
-        CheckComplete((int)_distance);
+        // Whole metres count; the fraction is kept for the next event, so 0.9 m per event adds up.
+        _meters += _distance;
+        CheckComplete((int)_meters);
+        _meters -= (int)_meters;
     }
 }

@@ -151,9 +151,14 @@ public class MainPlayerParameters : MonoBehaviourSingleton<MainPlayerParameters>
 	}
 
 	#region Update parameters
+	private float _passedMeters;
+
 	public void UpdateCurrentScore(float _meters) {
-		// Meters are truncated before multiplying, so 2.7 m at x3 adds 6.
-		_currentScore += _scoreMultiplier * (int)_meters;
+		// Whole meters are multiplied and the fraction is kept for the next call, so 2.7 m at x3
+		// adds 6 and 0.7 m waits.
+		_passedMeters += _meters;
+		_currentScore += _scoreMultiplier * (int)_passedMeters;
+		_passedMeters -= (int)_passedMeters;
 		OnUpdateScore(_currentScore);
 	}
 

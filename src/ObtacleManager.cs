@@ -192,10 +192,12 @@ public class ObtacleManager : MonoBehaviourSingleton<ObtacleManager>
         int _n = -1;
         while (true)
         {
+            // As in GenerateLoop, ten tries avoid the recently used sets; the eleventh pick is kept.
+            int _error = 0;
             do
             {
                 _n = Random.Range(0, Sets.Count);
-            } while (WaitingObtacles.Contains(_n));
+            } while (WaitingObtacles.Contains(_n) && ++_error <= 10);
             _set = Instantiate(Sets[_n]) as GameObject;
             _set.transform.parent = transform;
             _set.transform.eulerAngles = new Vector3(0, LocationBase.Instance.GetAngle(), 0);

@@ -103,6 +103,16 @@ public class PauseAndMMissionsTests : GameTest
     }
 
     [Fact]
+    public void SpendMetersCountsEveryWholeMetreRun()
+    {
+        Saved("Sailor,UseJump,0", "Fisher,UseSlide,0", "Captain,SpendMeters,0");
+        Boot();
+        Do("wait 3", "click btn_play", "wait 5");
+        int metres = (int)MainPlayer.Instance.transform.position.z;
+        Assert.InRange(Slots[2].Value, metres - 3, metres); // the last 0.1 s is not reported yet
+    }
+
+    [Fact]
     public void SkippedMissionStopsCounting()
     {
         // The skipped spend mission must not complete later in the shop for a second reward.

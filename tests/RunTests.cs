@@ -43,7 +43,7 @@ public class RunTests : GameTest
         Do("wait 3");
         int score = Number(Do("show"), "score"), metres = (int)Pos.z;
         Assert.Equal(0, score % 3);
-        Assert.InRange(score, 3 * metres * 6 / 10, 3 * metres); // metres whole per 0.1 s step
+        Assert.InRange(score, 3 * metres * 8 / 10, 3 * metres); // whole metres, from when the in-game window is up
 
         Assert.Equal(8f, Crab.Instance.NeedDistance);
         Do("wait 2");
@@ -159,6 +159,18 @@ public class RunTests : GameTest
         Assert.All(terrain, t => Assert.Equal(330f, t.transform.position.z, 1));
         Assert.All(ObtacleManager.Instance.UsingSets.Where(s => s != null), s => Assert.Equal(330f, s.transform.position.z, 1));
         Assert.Contains("state: GAME", Do("show"));
+    }
+
+    [Fact]
+    public void ALocationWithFewObstacleSetsStillRegeneratesThem()
+    {
+        Play();
+        var sets = ObtacleManager.Instance.Sets;
+        sets.RemoveRange(1, sets.Count - 1); // one set, always among the last three used
+        Do("click btn_pause", "click btn_pause_menu", "wait 3", "click btn_play", "wait 1");
+        RunWithCrasher(20); // past z 220: sets leave behind and each asks for a new one
+        Assert.Contains("state: GAME", Do("show"));
+        Assert.True(Pos.z > 220f);
     }
 
     [Fact]
