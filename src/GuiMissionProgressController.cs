@@ -75,13 +75,14 @@ public class GuiMissionProgressController : MonoBehaviourSingleton<GuiMissionPro
         {
             if (_guiMissionElements[i] != null)
             {
+                // Every card, one already hiding too, is only destroyed once hidden: its slot is
+                // cleared at once, so the late callback leaves the slots of newer cards alone.
+                _guiMissionElements[i].OnHidden = go => Destroy(go);
                 if (_guiMissionElements[i].isHiding == false)
                 {
                     _guiMissionElements[i].Hide();
-                    // The slot is cleared at once, so the later hide callback no longer finds the
-                    // card in the array.
-                    _guiMissionElements[i] = null;
                 }
+                _guiMissionElements[i] = null;
             }
             else break;
         }

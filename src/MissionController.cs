@@ -416,13 +416,17 @@ public class MissionController : MonoBehaviourSingleton<MissionController>, IMis
 			{
 				string name = _needShowMessageNames[0];
 				// Queued names resolve against created missions only now. A name whose mission no
-				// longer exists is dropped.
+				// longer exists is dropped, and the next one in the queue is tried.
 				AbstractMission created = MissionManager.Instance.GetCreatedMission(name);
+				_needShowMessageNames.Remove(name);
 				if (created != null)
 				{
 					ShowMissionMessage(created);
 				}
-				_needShowMessageNames.Remove(name);
+				else
+				{
+					OnFinishedShowMessage();
+				}
 			}
 			else
 			{
@@ -430,9 +434,9 @@ public class MissionController : MonoBehaviourSingleton<MissionController>, IMis
 				{
 					_currentMessage.gameObject.SetActive(false);
 				}
-			}
 
-			_currentMessage = null;
+				_currentMessage = null;
+			}
 		}
 	}
 	#endregion

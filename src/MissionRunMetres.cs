@@ -50,13 +50,13 @@ public class MissionRunMetres : AbstractMission
 			{
 				Complete();
 			}
-			// The label refresh and the progress listeners both depend on a label being attached.
+			// The label is refreshed when one is attached; the progress listeners are told always.
 			if (CountLabel != null)
 			{
 				UpdateLabel();
-				float progress = CalculateProgress(_passedMetres, metersCount);
-				NotifyChangeProgress(progress);
 			}
+			float progress = CalculateProgress(_passedMetres, metersCount);
+			NotifyChangeProgress(progress);
 		}
 	}
 }

@@ -121,4 +121,21 @@ public class MissionsWindowTests : GameTest
         PlayUntil(() => Do("click btn_respawn").StartsWith("clicked"), false);
         Assert.Equal(1f / 3f, Created("Rise3").Progress, 4);
     }
+
+    [Fact]
+    public void CardsClearedAtRunStartAreDestroyedAndLeaveTheNewCardsTheirSlots()
+    {
+        Boot();
+        Do("wait 3");
+        var column = GuiMissionProgressController.Instance;
+        var progress = column.AddMissionProgress("A", "a");
+        var complete = column.AddCompleteMission("B", "b");
+        Do("wait 3"); // the completed card hides after 2.8 s, sliding out for 0.4 s
+        Do("click btn_play");
+        var fresh = column.AddCompleteMission("C", "c");
+        Do("wait 0.5");
+        Assert.True(progress == null && complete == null);
+        Assert.Equal(0, fresh.index);
+        Assert.Equal(1, column.AddCompleteMission("D", "d").index);
+    }
 }
