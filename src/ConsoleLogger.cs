@@ -99,7 +99,8 @@ public class ConsoleLogger : MonoBehaviour {
 	void HandleLog(string logString, string stackTrace, LogType type)
 	{
 		// The file is opened and closed for each message, and each entry sits between separator
-		// lines.
+		// lines. Messages that come before Start has chosen the file are not written.
+		if (string.IsNullOrEmpty(logFile)) return;
 		File.AppendAllText(logFile, "----------------Log Message--------------\r\n" + 
 		            logString + "\r\n"+"----------------Stack Trace--------------\r\n" + 
 		            stackTrace+"\r\n=====================================\r\n\r\n");

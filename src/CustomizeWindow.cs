@@ -19,8 +19,9 @@ public class CustomizeWindow : IWindow
     public UIToggle Hat;
 
 
-    public void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         // CustomizeItem.OnClick reaches this window through this static.
         Instance = this;
     }

@@ -45,6 +45,13 @@ public class GuiBoostController : GuiColumnController
         MainPlayer.OnStartRun += OnBeginRun;
     }
 
+    private void OnDestroy()
+    {
+        // The run events are static, so a destroyed controller must leave them.
+        MainPlayer.OnEndRun -= OnBeginRun;
+        MainPlayer.OnStartRun -= OnBeginRun;
+    }
+
     /// <summary>
     /// Pauses or resumes the countdown of visible cells only.
     /// </summary>

@@ -18,7 +18,7 @@ public class IWindow : MonoBehaviour
     public bool useFadeUnder = true;
     public bool isAutoHiding = true;
 
-    void Awake()
+    protected virtual void Awake()
     {
         if ( tweens.Length > 0 )
         {
@@ -120,7 +120,8 @@ public class IWindow : MonoBehaviour
     {
         foreach ( var tween in tweens )
         {
-            tween.ResetToBeginning();
+            if ( tween != null )
+                tween.ResetToBeginning();
         }
     }
 

@@ -9,8 +9,9 @@ public class InGameWindow : IWindow
 
     public int CurrentScore;
 
-    void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         // Subscribed once in Awake, so these handlers stay attached while the window is disabled.
         MainPlayerParameters.OnCollectMoney += OnCollectedMoney;
         MainPlayer.OnPassedMeters += OnPassedMeters;

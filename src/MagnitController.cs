@@ -35,9 +35,9 @@ public class MagnitController : MonoBehaviourSingleton<MagnitController>
 		if (!IsUsing)
 			return;
 
-	    // Every collider entering must carry an ObjectBase component.
+	    // Colliders without an ObjectBase component are not pulled.
 	    var obj = _col.gameObject.GetComponent<ObjectBase>();
-	    if (obj.ObjectType != EObjectType.MONEY)
+	    if (obj == null || obj.ObjectType != EObjectType.MONEY)
 			return;
 	    // Only money gets a MOVE_TO_PLAYER action and is marked as taken by the magnet.
 	    _col.gameObject.AddComponent<ActionController>().ActionType = EAction.MOVE_TO_PLAYER;

@@ -55,8 +55,9 @@ public class MissionsWindow : IWindow
 
 
 
-    void Awake()
+    protected override void Awake()
     {
+        base.Awake();
     }
 
     public override void Init ()

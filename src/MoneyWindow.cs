@@ -13,8 +13,9 @@ public class MoneyWindow : IWindow
 
     ShopWindow _shopWindow;
 
-    void Awake()
+    protected override void Awake()
     {
+        base.Awake();
     }
 
     void Start()

@@ -51,6 +51,8 @@ public class PlayerSpeedController : MonoBehaviourSingleton<PlayerSpeedControlle
                          "onupdatetarget", gameObject));
         
 
+        // A boost still running loses its pending ramp-down, so the new one lasts its whole duration.
+        CancelInvoke("ReduceToStartValueQuickBoost");
         Invoke("ReduceToStartValueQuickBoost", duration);
     }
 

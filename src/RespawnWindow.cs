@@ -8,7 +8,8 @@ public class RespawnWindow : IWindow {
 	public GameObject button;
 	private IWindow _gameWindow;
 
-	private void Awake() {
+	protected override void Awake() {
+		base.Awake();
 		_gameWindow = MonoBehaviourSingleton<WindowsController>.Instance.GetWindow("Ingame");
 	}
 

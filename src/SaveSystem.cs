@@ -36,6 +36,8 @@ public class SaveSystem : MonoBehaviourSingleton<SaveSystem> {
     void OnApplicationPause(bool pauseState) {
         if(pauseState) {
 			Save();
+			// Written to disk now: a paused app may be killed without quitting.
+			PlayerPrefs.Save();
 		}
 	}
 
