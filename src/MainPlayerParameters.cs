@@ -197,7 +197,7 @@ public class MainPlayerParameters : MonoBehaviourSingleton<MainPlayerParameters>
 		if (_icon != null)
 			_icon.spriteName = Missions[(int)_type].IconName;
 		if (_progress != null)
-			_progress.fillAmount = ((float)Missions[(int)_type].Value / (float)Missions[(int)_type].NeedValue);
+			_progress.fillAmount = ((float)Missions[(int)_type].Value / Missions[(int)_type].NeedValue);
 		if (_description != null)
 			_description.text = Missions[(int)_type].Localize();
 	}

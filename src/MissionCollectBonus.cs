@@ -38,7 +38,7 @@ public class MissionCollectBonus : AbstractMission
 		else
 		{
 			// The stored value is scaled by the target, e.g. 0.4 × 25 restores 10 bonuses.
-			_bonusCount = SaveSystem.Get(key, 0f) * (float)needBonusCount;
+			_bonusCount = SaveSystem.Get(key, 0f) * needBonusCount;
 		}
 		// Convert.ToInt32 rounds halves to even, e.g. 2.5 becomes 2.
 		_remained = needBonusCount - Convert.ToInt32(_bonusCount);
@@ -87,11 +87,11 @@ public class MissionCollectBonus : AbstractMission
 				return;
 			}
 			_bonusCount += 1f;
-			_remained = Convert.ToInt32((float)needBonusCount - _bonusCount);
+			_remained = Convert.ToInt32(needBonusCount - _bonusCount);
 			UpdateLabel();
 			// Complete runs before the progress notification, so listeners get the final ratio
 			// after completion.
-			if (_bonusCount >= (float)needBonusCount)
+			if (_bonusCount >= needBonusCount)
 			{
 				Complete();
 			}

@@ -19,7 +19,7 @@ public class MissionCollectMoney : AbstractMission
 	{
 		string key = MonoBehaviourSingleton<LocationConstructor>.Instance.CurrentLocationName + base.name;
 		// The saved value is scaled by moneyCount, e.g. 0.5 with a moneyCount of 200 restores 100.
-		_collectedMoney = SaveSystem.Get(key, 0f) * (float)moneyCount;
+		_collectedMoney = SaveSystem.Get(key, 0f) * moneyCount;
 		_remained = moneyCount - Convert.ToInt32(_collectedMoney);
 	}
 
@@ -50,9 +50,9 @@ public class MissionCollectMoney : AbstractMission
 			// The whole amount of one event is added. The remaining count can go below zero, and
 			// the label then keeps its last value.
 			_collectedMoney += count;
-			_remained = Convert.ToInt32((float)moneyCount - _collectedMoney);
+			_remained = Convert.ToInt32(moneyCount - _collectedMoney);
 			UpdateLabel();
-			if (_collectedMoney >= (float)moneyCount)
+			if (_collectedMoney >= moneyCount)
 			{
 				Complete();
 			}

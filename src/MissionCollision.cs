@@ -23,7 +23,7 @@ public class MissionCollision : AbstractMission
 	{
 		string key = MonoBehaviourSingleton<LocationConstructor>.Instance.CurrentLocationName + base.name;
 		// The saved fraction is scaled back to a count, e.g. 0.2 × 10 restores 2.
-		_collisionCount = SaveSystem.Get(key, 0f) * (float)needCollisionCount;
+		_collisionCount = SaveSystem.Get(key, 0f) * needCollisionCount;
 		_remained = needCollisionCount - Convert.ToInt32(_collisionCount);
 	}
 
@@ -58,9 +58,9 @@ public class MissionCollision : AbstractMission
 				}
 			}
 			_collisionCount += 1f;
-			_remained = Convert.ToInt32((float)needCollisionCount - _collisionCount);
+			_remained = Convert.ToInt32(needCollisionCount - _collisionCount);
 			UpdateLabel();
-			if (_collisionCount >= (float)needCollisionCount)
+			if (_collisionCount >= needCollisionCount)
 			{
 				Complete();
 			}

@@ -22,7 +22,7 @@ public class MissionGlide : AbstractMission
 		string key = MonoBehaviourSingleton<LocationConstructor>.Instance.CurrentLocationName + base.name;
 		// The saved fraction is turned back into a count: 0.5 with a needGlideCount of 6 restores
 		// 3 glides.
-		_glideCount = SaveSystem.Get(key, 0f) * (float)needGlideCount;
+		_glideCount = SaveSystem.Get(key, 0f) * needGlideCount;
 		_remained = needGlideCount - Convert.ToInt32(_glideCount);
 	}
 
@@ -46,9 +46,9 @@ public class MissionGlide : AbstractMission
 				return;
 			}
 			_glideCount += 1f;
-			_remained = Convert.ToInt32((float)needGlideCount - _glideCount);
+			_remained = Convert.ToInt32(needGlideCount - _glideCount);
 			UpdateLabel();
-			if (_glideCount >= (float)needGlideCount)
+			if (_glideCount >= needGlideCount)
 			{
 				Complete();
 			}

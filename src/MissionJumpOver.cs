@@ -22,7 +22,7 @@ public class MissionJumpOver : AbstractMission
 		string key = MonoBehaviourSingleton<LocationConstructor>.Instance.CurrentLocationName + base.name;
 		// The saved fraction is turned back into a count: 0.25 with a needJumpOverCount of 8
 		// restores 2 jumps.
-		_jumpOverCount = SaveSystem.Get(key, 0f) * (float)needJumpOverCount;
+		_jumpOverCount = SaveSystem.Get(key, 0f) * needJumpOverCount;
 		_remained = needJumpOverCount - Convert.ToInt32(_jumpOverCount);
 	}
 
@@ -46,9 +46,9 @@ public class MissionJumpOver : AbstractMission
 				return;
 			}
 			_jumpOverCount += 1f;
-			_remained = Convert.ToInt32((float)needJumpOverCount - _jumpOverCount);
+			_remained = Convert.ToInt32(needJumpOverCount - _jumpOverCount);
 			UpdateLabel();
-			if (_jumpOverCount >= (float)needJumpOverCount)
+			if (_jumpOverCount >= needJumpOverCount)
 			{
 				Complete();
 			}

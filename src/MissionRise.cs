@@ -17,7 +17,7 @@ public class MissionRise : AbstractMission
 	public override void Init()
 	{
 		string text = MonoBehaviourSingleton<LocationConstructor>.Instance.CurrentLocationName + base.name;
-		_riseCount = SaveSystem.Get(text, 0f) * (float)needRiseCount;
+		_riseCount = SaveSystem.Get(text, 0f) * needRiseCount;
 	}
 
 	private void OnEnable()
@@ -35,7 +35,7 @@ public class MissionRise : AbstractMission
 		// Each respawn adds one. Completion happens once the restored plus new count reaches
 		// needRiseCount.
 		_riseCount += 1f;
-		if (_riseCount >= (float)needRiseCount)
+		if (_riseCount >= needRiseCount)
 		{
 			Complete();
 		}

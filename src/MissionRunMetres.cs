@@ -19,7 +19,7 @@ public class MissionRunMetres : AbstractMission
 	public override void Init()
 	{
 		string key = MonoBehaviourSingleton<LocationConstructor>.Instance.CurrentLocationName + base.name;
-		_passedMetres = SaveSystem.Get(key, 0f) * (float)metersCount;
+		_passedMetres = SaveSystem.Get(key, 0f) * metersCount;
 		_remained = metersCount - Convert.ToInt32(_passedMetres);
 	}
 
@@ -43,10 +43,10 @@ public class MissionRunMetres : AbstractMission
 		if (base.enabled)
 		{
 			_passedMetres += _passed;
-			_remained = Convert.ToInt32((float)metersCount - _passedMetres);
+			_remained = Convert.ToInt32(metersCount - _passedMetres);
 			// The test is strictly greater, so exactly 500 of 500 does not complete until more
 			// distance arrives.
-			if (_passedMetres > (float)metersCount)
+			if (_passedMetres > metersCount)
 			{
 				Complete();
 			}

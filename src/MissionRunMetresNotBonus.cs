@@ -36,7 +36,7 @@ public class MissionRunMetresNotBonus : AbstractMission
 		}
 		else
 		{
-			_passedMetres = SaveSystem.Get(key, 0f) * (float)metersCount;
+			_passedMetres = SaveSystem.Get(key, 0f) * metersCount;
 		}
 		_remained = metersCount - Convert.ToInt32(_passedMetres);
 	}
@@ -81,10 +81,10 @@ public class MissionRunMetresNotBonus : AbstractMission
 		if (base.enabled)
 		{
 			_passedMetres += _passed;
-			_remained = Convert.ToInt32((float)metersCount - _passedMetres);
+			_remained = Convert.ToInt32(metersCount - _passedMetres);
 			// Strictly greater, and completion comes first, so listeners can then receive a ratio
 			// above 1, e.g. 505 of 500 gives 1.01.
-			if (_passedMetres > (float)metersCount)
+			if (_passedMetres > metersCount)
 			{
 				Complete();
 			}

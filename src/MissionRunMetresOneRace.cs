@@ -61,8 +61,8 @@ public class MissionRunMetresOneRace : AbstractMission
 		if (base.enabled)
 		{
 			_passedMetres += _passed;
-			_remained = Convert.ToInt32((float)metersCount - _passedMetres);
-			if (_passedMetres > (float)metersCount)
+			_remained = Convert.ToInt32(metersCount - _passedMetres);
+			if (_passedMetres > metersCount)
 			{
 				// Strictly greater: exactly metersCount does not complete.
 				Complete();

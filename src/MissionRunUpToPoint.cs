@@ -22,7 +22,7 @@ public class MissionRunUpToPoint : AbstractMission
 		string key = MonoBehaviourSingleton<LocationConstructor>.Instance.CurrentLocationName + base.name;
 		// The saved fraction is turned back into a count: 0.5 with a needPointCount of 4 restores
 		// 2 points.
-		_count = SaveSystem.Get(key, 0f) * (float)needPointCount;
+		_count = SaveSystem.Get(key, 0f) * needPointCount;
 		_remained = needPointCount - Convert.ToInt32(_count);
 	}
 
@@ -46,9 +46,9 @@ public class MissionRunUpToPoint : AbstractMission
 				return;
 			}
 			_count += 1f;
-			_remained = Convert.ToInt32((float)needPointCount - _count);
+			_remained = Convert.ToInt32(needPointCount - _count);
 			UpdateLabel();
-			if (_count >= (float)needPointCount)
+			if (_count >= needPointCount)
 			{
 				Complete();
 			}

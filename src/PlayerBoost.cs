@@ -31,7 +31,7 @@ public class PlayerBoost : MonoBehaviour
 		
 		// Fraction of the upgrade track completed, 0 to 1; with maxUpgradeIndex 4 and upgradeIndex
 		// 3 this returns 0.75.
-		return ((float)upgradeIndex / (float)maxUpgradeIndex);
+		return ((float)upgradeIndex / maxUpgradeIndex);
 	}
 	
 	void Awake()

@@ -59,7 +59,7 @@ public class Preloader : MonoBehaviour
             }
 
             // Start waits here until the main menu scene has finished loading.
-            async =  (AsyncOperation)(Application.LoadLevelAsync("MainMenu"));
+            async = Application.LoadLevelAsync("MainMenu");
 			yield return async;
 		}
 

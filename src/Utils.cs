@@ -167,7 +167,7 @@ public class Utils : MonoBehaviour
     /// </summary>
     public static void DestroyComponents(GameObject go, System.Type type)
     {
-        Component[] comps = (Component[]) go.GetComponentsInChildren(type);
+        Component[] comps = go.GetComponentsInChildren(type);
 
         for (int i = 0; i < comps.Length; i++)
         {
@@ -186,7 +186,7 @@ public class Utils : MonoBehaviour
     /// </summary>
     public static void SetStateComponents(GameObject go, System.Type type, bool state)
     {
-        Component[] comps = (Component[]) go.GetComponentsInChildren(type);
+        Component[] comps = go.GetComponentsInChildren(type);
 
         for (int i = 0; i < comps.Length; i++)
         {
