@@ -33,8 +33,7 @@ public class CrasherController : MonoBehaviourSingleton<CrasherController>
         CurrentTimeToDestroy = LifeTime = MainPlayerParameters.Instance[EBoosterType.CRASHER];
         IsUsing = true;
         MainPlayer.Instance.IsHasCrasher = true;
-        var ret = GuiBoostController.Instance.AddBoostCell("Crasher");
-        ret.Init(CurrentTimeToDestroy);
+        GuiBoostController.Instance.AddBoostCell("Crasher").Init(CurrentTimeToDestroy);
     }
 
     public void Update()

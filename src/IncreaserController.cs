@@ -32,8 +32,7 @@ public class IncreaserController : MonoBehaviourSingleton<IncreaserController>
         CurrentTimeToDestroy = LifeTime = MainPlayerParameters.Instance[EBoosterType.INCREASER];
         IsUsing = true;
         MainPlayer.Instance.IsHasIncreaser = true;
-        var ret = GuiBoostController.Instance.AddBoostCell("Multiplier");
-        ret.Init(CurrentTimeToDestroy);
+        GuiBoostController.Instance.AddBoostCell("Multiplier").Init(CurrentTimeToDestroy);
     }
 
     public void Update()

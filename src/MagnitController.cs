@@ -26,8 +26,7 @@ public class MagnitController : MonoBehaviourSingleton<MagnitController>
     {
         CurrentTimeToDestroy = LifeTime = MainPlayerParameters.Instance[EBoosterType.MAGNET];
         IsUsing = true;
-        var ret = GuiBoostController.Instance.AddBoostCell("Bananaster");
-        ret.Init(CurrentTimeToDestroy);
+        GuiBoostController.Instance.AddBoostCell("Bananaster").Init(CurrentTimeToDestroy);
     }
 
 	private void OnTriggerEnter(Collider _col)

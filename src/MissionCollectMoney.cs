@@ -56,8 +56,7 @@ public class MissionCollectMoney : AbstractMission
 			{
 				Complete();
 			}
-			float progress = CalculateProgress(_collectedMoney, moneyCount);
-			NotifyChangeProgress(progress);
+			NotifyChangeProgress(CalculateProgress(_collectedMoney, moneyCount));
 		}
 	}
 }

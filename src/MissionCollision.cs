@@ -64,8 +64,7 @@ public class MissionCollision : AbstractMission
 			{
 				Complete();
 			}
-			float progress = CalculateProgress(_collisionCount, needCollisionCount);
-			NotifyChangeProgress(progress);
+			NotifyChangeProgress(CalculateProgress(_collisionCount, needCollisionCount));
 		}
 	}
 }

@@ -94,15 +94,13 @@ public class MissionController : MonoBehaviourSingleton<MissionController>, IMis
 		_goals.Clear();
 
 		// loading
-		HolderMissions holder = MissionManager.Instance.GetHolderMissions(_locationName);
-		_currenHolderMissions = holder;
+		_currenHolderMissions = MissionManager.Instance.GetHolderMissions(_locationName);
 		
 		foreach(HolderMissions.Person p in _currenHolderMissions.persons)
 		{
 			if (!_missions.ContainsKey(p.name))
 			{
-				List<AbstractMission> l = new List<AbstractMission>();
-				_missions.Add(p.name, l);
+				_missions.Add(p.name, new List<AbstractMission>());
 			}
 
 			foreach(AbstractMission m in p.missions)
@@ -118,8 +116,7 @@ public class MissionController : MonoBehaviourSingleton<MissionController>, IMis
 				{
 					if (!locComplete)
 					{
-						List<AbstractMission> missions = _missions[p.name];
-						missions.Add(m);
+						_missions[p.name].Add(m);
 					}
 				}
 			}
@@ -351,8 +348,7 @@ public class MissionController : MonoBehaviourSingleton<MissionController>, IMis
 		{
 
 			// create new mission
-			List<AbstractMission> missions = _missions[_mission.personName];
-			missions.Remove(_mission.missionPrefab);
+			_missions[_mission.personName].Remove(_mission.missionPrefab);
 			
 			// next mission
 			string needCreateMissionNameFrom = _mission.personName;
@@ -374,7 +370,7 @@ public class MissionController : MonoBehaviourSingleton<MissionController>, IMis
 			if (nextMission == null)
 				nextMission = GetRandomMissionPrefab(needCreateMissionNameFrom);
 			
-			AbstractMission created = MissionManager.Instance.CreateMission(nextMission.name, canCreateMissionNow);
+			MissionManager.Instance.CreateMission(nextMission.name, canCreateMissionNow);
 		}
 	}
 	#endregion

@@ -161,8 +161,7 @@ public class MissionManager : MonoBehaviourSingleton<MissionManager>, IMissionNo
 		AbstractMission[] temp = _createdMissions.ToArray();
 		for (int i = 0; i < count; i++)
 		{
-			AbstractMission m = temp[i];
-			DestroyMission(m);
+			DestroyMission(temp[i]);
 		}
 	}
 	

@@ -11,8 +11,7 @@ public class MissionRunMetres : AbstractMission
 	{
 		get
 		{
-			float result = CalculateProgress(_passedMetres, metersCount);
-			return result;
+			return CalculateProgress(_passedMetres, metersCount);
 		}
 	}
 
@@ -55,8 +54,7 @@ public class MissionRunMetres : AbstractMission
 			{
 				UpdateLabel();
 			}
-			float progress = CalculateProgress(_passedMetres, metersCount);
-			NotifyChangeProgress(progress);
+			NotifyChangeProgress(CalculateProgress(_passedMetres, metersCount));
 		}
 	}
 }

@@ -21,8 +21,7 @@ public class MissionRunMetresNotBonus : AbstractMission
 			{
 				return _bestProgress;
 			}
-			float result = CalculateProgress(_passedMetres, metersCount);
-			return result;
+			return CalculateProgress(_passedMetres, metersCount);
 		}
 	}
 

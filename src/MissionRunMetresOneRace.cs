@@ -19,15 +19,13 @@ public class MissionRunMetresOneRace : AbstractMission
 			{
 				return _bestProgress;
 			}
-			float result = CalculateProgress(_passedMetres, metersCount);
-			return result;
+			return CalculateProgress(_passedMetres, metersCount);
 		}
 	}
 
 	public override void Init()
 	{
 		base.Init();
-		string text = MonoBehaviourSingleton<LocationConstructor>.Instance.CurrentLocationName + base.name;
 		_passedMetres = 0f;
 		_remained = metersCount - Convert.ToInt32(_passedMetres);
 	}

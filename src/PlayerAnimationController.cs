@@ -67,7 +67,6 @@ public class PlayerAnimationController : MonoBehaviour {
 
     public bool IsStopedGlide()
     {
-        AnimationState state = animation[glideClip.name];
         // Counts as stopped whenever the glide clip is not playing, including when it was never
         // started.
         if (!animation.IsPlaying(glideClip.name))

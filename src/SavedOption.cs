@@ -77,8 +77,7 @@ public class SavedOption : MonoBehaviour
 	{
 		// Reads _value without the lazy load. "0" gives false and any other integer gives true.
 		// Non-numeric text throws FormatException.
-		int i = Convert.ToInt32(_value);
-		if (i == 0)
+		if (Convert.ToInt32(_value) == 0)
 			return false;
 		else
 			return true;

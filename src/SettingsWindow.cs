@@ -27,8 +27,7 @@ public class SettingsWindow : IWindow {
 	private void Start() {
 		Instance = this;
 
-		bool _sound = MonoBehaviourSingleton<SoundController>.Instance.enabled;
-		SetEnableSound(_sound);
+		SetEnableSound(MonoBehaviourSingleton<SoundController>.Instance.enabled);
 
 		FacebookController.Instance.OnLoginSuccessful += OnLoginFacebookSuccessful;
 	}

@@ -137,12 +137,7 @@ public class Utils : MonoBehaviour
     /// </summary>
     public static float RelPrecent(float min, float max)
     {
-
-        float result = ((max - min)/min)*100;
-
-
-        return result;
-
+        return ((max - min)/min)*100;
     }
 
     /// <summary>
@@ -150,12 +145,7 @@ public class Utils : MonoBehaviour
     /// </summary>
     public static float ValuePrecent(float val, float precent)
     {
-
-        float result = val - ((val/100)*precent);
-
-
-        return result;
-
+        return val - ((val/100)*precent);
     }
 
     #endregion

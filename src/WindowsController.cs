@@ -177,8 +177,7 @@ public class WindowsController : MonoBehaviourSingleton<WindowsController>
 			window.Init();
 		}
 
-		string name = "00_00";
-		LocationConstructor.Instance.CreateLocation(name);
+		LocationConstructor.Instance.CreateLocation("00_00");
 
 		_screenState = ScreenState.MAIN_MENU;
 		fade.SetActive(false);
