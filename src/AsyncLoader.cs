@@ -40,14 +40,14 @@ public class AsyncLoader : MonoBehaviour {
 					case 2: name = "IncreaseContainer";
 						break;
 					}
-					Object temp = LocationBase.Instance.GetPulledObject(name);
+					Object prefab = LocationBase.Instance.GetPulledObject(name);
 					// Set whether or not the prefab is cached, so a missing booster still counts.
 					// This loader's final decrement leaves 4, and four more loaders reach 0. That
 					// makes at most one booster per five loaders.
 					BoosterParameters.SetsCount = 5;
 
-					if(temp!=null){
-							GameObject obtacle = (GameObject) (Instantiate(temp));
+					if(prefab!=null){
+							GameObject obtacle = (GameObject) (Instantiate(prefab));
 							if (obtacle!=null){
 									obtacle.transform.parent = AsyncObjects[i].Point;
 									// World position is set after parenting, and local rotation is
@@ -61,12 +61,12 @@ public class AsyncLoader : MonoBehaviour {
 
 				} else {
 					
-					Object temp = LocationBase.Instance.GetPulledObject(AsyncObjects[i].PrefabName);
+					Object prefab = LocationBase.Instance.GetPulledObject(AsyncObjects[i].PrefabName);
 
 
 					
-					if(temp!=null){
-							GameObject obtacle = (GameObject) (Instantiate(temp));
+					if(prefab!=null){
+							GameObject obtacle = (GameObject) (Instantiate(prefab));
 							if (obtacle!=null){
 									obtacle.transform.parent = AsyncObjects[i].Point;
 									obtacle.transform.position = new Vector3(AsyncObjects[i].Point.position.x, AsyncObjects[i].Point.position.y, AsyncObjects[i].Point.position.z);
@@ -79,9 +79,9 @@ public class AsyncLoader : MonoBehaviour {
 				
 			} else {
 				
-				Object temp = LocationBase.Instance.GetPulledObject(AsyncObjects[i].PrefabName);
-				if(temp!=null){
-						GameObject obtacle = (GameObject) (Instantiate(temp));
+				Object prefab = LocationBase.Instance.GetPulledObject(AsyncObjects[i].PrefabName);
+				if(prefab!=null){
+						GameObject obtacle = (GameObject) (Instantiate(prefab));
 						if (obtacle!=null){
 								obtacle.transform.parent = AsyncObjects[i].Point;
 								obtacle.transform.position = new Vector3(AsyncObjects[i].Point.position.x, AsyncObjects[i].Point.position.y, AsyncObjects[i].Point.position.z);

@@ -47,17 +47,17 @@ public class Bezier : MonoBehaviour
     {
 		length = 0;
         Gizmos.color = Color.green;
-        float xx = 0;
-		float yy = 0;
+        float _tFrom = 0;
+		float _tTo = 0;
 		for (int i = 1; i < CurveCount; i++)
         {
 
 
-            xx = (i - 1) / (CurveCount - 1f);
-            yy = i / (CurveCount - 1f);
-			Gizmos.DrawLine(Evaluate(xx), Evaluate(yy));
+            _tFrom = (i - 1) / (CurveCount - 1f);
+            _tTo = i / (CurveCount - 1f);
+			Gizmos.DrawLine(Evaluate(_tFrom), Evaluate(_tTo));
 
-			length +=  (Evaluate(xx) - Evaluate(yy)).magnitude;
+			length +=  (Evaluate(_tFrom) - Evaluate(_tTo)).magnitude;
 
 		}
 
@@ -66,24 +66,24 @@ public class Bezier : MonoBehaviour
 
     public List<Vector3> Generate()
     {
-		List<Vector3> _tmp = new List<Vector3>();
-		float xx = 0;
-		float yy = 0;
+		List<Vector3> _points = new List<Vector3>();
+		float _tFrom = 0;
+		float _tTo = 0;
 		for (int i = 1; i < CurveCount; i++)
 		{
 
 
-			xx = (i - 1) / (CurveCount - 1f);
-			yy = i / (CurveCount - 1f);
-			_tmp.Add( Evaluate(xx) );
+			_tFrom = (i - 1) / (CurveCount - 1f);
+			_tTo = i / (CurveCount - 1f);
+			_points.Add( Evaluate(_tFrom) );
 			
 		}
 
 		// Adds the t = 1 end point, so CurveCount points come back in all.
-		_tmp.Add ( Evaluate(yy) );
+		_points.Add ( Evaluate(_tTo) );
 
 
-		return _tmp;
+		return _points;
     }
 
 }

@@ -14,19 +14,19 @@ public class BoosterCheck : MonoBehaviour {
 
 	public void Refresh () {
 
-		Booster temp = MonoBehaviourSingleton<MainPlayerParameters>.Instance.Boosters[(int)Type];
+		Booster booster = MonoBehaviourSingleton<MainPlayerParameters>.Instance.Boosters[(int)Type];
 		// Level 5 is the cap, and the price panel is hidden from then on.
-		if(temp.Level>=5){
+		if(booster.Level>=5){
 			CostText.transform.parent.gameObject.SetActive(false);
 		} else {
 			// Level 0 costs 200 and each level adds 200, so level 4 costs 1000.
-			Cost = temp.Level*200 + 200;
+			Cost = booster.Level*200 + 200;
 			CostText.text = Cost.ToString();
 		}
 
 
 		// The slider fills in fifths, one per level.
-		Progress.value = temp.Level/5f;
+		Progress.value = booster.Level/5f;
 	}
 
 	public void Buy () {

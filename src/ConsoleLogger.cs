@@ -8,19 +8,19 @@ public class ConsoleLogger : MonoBehaviour {
 	public string Identificator;
 	// Where "Send Log" posts the log; the start points it at this machine.
 	public string ServerUrl = "http://203.0.113.10/Contagion/log.php";
-	int i;
+	int fileIndex;
 
 	void Start () {
 
 		// Takes the first Identificator_N.log that does not exist yet, counting from 0, so files
 		// from earlier runs are kept.
 		do {
-			logFile =  GetDataPatch() + "/" + Identificator + "_" + i + ".log";
-			i++;
+			logFile =  GetDataPath() + "/" + Identificator + "_" + fileIndex + ".log";
+			fileIndex++;
 		} while (System.IO.File.Exists(logFile) == true);
 	}
 
-	string GetDataPatch () {
+	string GetDataPath () {
 
 		string path = null;
 		

@@ -48,10 +48,10 @@ public class Crab : MonoBehaviourSingleton<Crab> {
 	public void Refresh () {
 		// Both ends are included, so between one crab and all of them are shown. Each gets an x
 		// offset within ±0.5.
-		int posib = NGUITools.RandomRange(1,CrabAnimation.Length);
+		int shownCount = NGUITools.RandomRange(1,CrabAnimation.Length);
 
 		for (int i=0; i<CrabAnimation.Length; i++){
-				if(i<posib){
+				if(i<shownCount){
 					CrabAnimation[i].gameObject.SetActive(true);
 					CrabAnimation[i].transform.localPosition = new Vector3(UnityEngine.Random.Range(-0.5f,0.5f),CrabAnimation[i].transform.localPosition.y, CrabAnimation[i].transform.localPosition.z);
 				} else {

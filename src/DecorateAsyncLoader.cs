@@ -60,38 +60,38 @@ public class DecorateAsyncLoader : MonoBehaviour
 
 			if (_object != null)
 			{
-				GameObject _obtacle = (GameObject)Instantiate(_object);
+				GameObject _decoration = (GameObject)Instantiate(_object);
 
-				if (_obtacle != null)
+				if (_decoration != null)
 				{
 					Transform _point = null;
-					int _num = 0;
+					int _pointIndex = 0;
 
 					if (!IsRandom)
 					{
 						do
 						{
-							_num = NGUITools.RandomRange(0, AsyncObjects.Count - 1);
-							_point = AsyncObjects[_num].Point;
+							_pointIndex = NGUITools.RandomRange(0, AsyncObjects.Count - 1);
+							_point = AsyncObjects[_pointIndex].Point;
 						}
-						while (AsyncObjects[_num].Used);
+						while (AsyncObjects[_pointIndex].Used);
 
-						AsyncObjects[_num].Used = true;
-						AsyncObjects[_num].Object = _obtacle;
+						AsyncObjects[_pointIndex].Used = true;
+						AsyncObjects[_pointIndex].Object = _decoration;
 
-						_obtacle.transform.parent = _point;
+						_decoration.transform.parent = _point;
 						// Shifts along Z by an even step from -4 to 4, e.g. RandomRange(-2, 2) of
 						// 1 gives +2.
-						_obtacle.transform.position = _point.position + new Vector3(0, 0, NGUITools.RandomRange(-2, 2) * 2);
-						_obtacle.transform.eulerAngles = IsRandomRotation ? new Vector3(0f, Random.Range(0f, 360f), 0f) : _point.eulerAngles;
+						_decoration.transform.position = _point.position + new Vector3(0, 0, NGUITools.RandomRange(-2, 2) * 2);
+						_decoration.transform.eulerAngles = IsRandomRotation ? new Vector3(0f, Random.Range(0f, 360f), 0f) : _point.eulerAngles;
 					}
 					else
 					{
-						_obtacle.transform.parent = this.transform;
+						_decoration.transform.parent = this.transform;
 						// Area sizes are truncated to whole units, so 2.7 gives offsets from -2 to
 						// 2.
-						_obtacle.transform.position = this.transform.position + new Vector3(NGUITools.RandomRange((int)-RandomArea.x, (int)RandomArea.x), 0, NGUITools.RandomRange((int)-RandomArea.y, (int)RandomArea.y));
-						_obtacle.transform.eulerAngles = IsRandomRotation ? new Vector3(0f, Random.Range(0f, 360f), 0f) : Vector3.zero;
+						_decoration.transform.position = this.transform.position + new Vector3(NGUITools.RandomRange((int)-RandomArea.x, (int)RandomArea.x), 0, NGUITools.RandomRange((int)-RandomArea.y, (int)RandomArea.y));
+						_decoration.transform.eulerAngles = IsRandomRotation ? new Vector3(0f, Random.Range(0f, 360f), 0f) : Vector3.zero;
 					}
 				}
 			}

@@ -30,9 +30,9 @@ public class FacebookController : MonoBehaviourSingleton<FacebookController>
 			}
 			else
 			{
-				Facebook.instance.fetchProfileImageForUserId(Id, delegate(UnityEngine.Texture2D _text)
+				Facebook.instance.fetchProfileImageForUserId(Id, delegate(UnityEngine.Texture2D _texture)
 				{
-				    Avatar = _text;
+				    Avatar = _texture;
 				    if (_onComplete != null)
 				    {
 				        _onComplete(Avatar);
@@ -69,12 +69,12 @@ public class FacebookController : MonoBehaviourSingleton<FacebookController>
 		FacebookManager.loginFailedEvent += OnLoginClose;
 	}
 
-	public void OnError(P31Error _message)
+	public void OnError(P31Error _error)
 	{
-		UnityEngine.Debug.Log("Error: " + _message);
+		UnityEngine.Debug.Log("Error: " + _error);
 	}
 
-	public void OnLoginClose(P31Error _message)
+	public void OnLoginClose(P31Error _error)
 	{
 		UnityEngine.Debug.Log("Login close");
 	}
@@ -131,11 +131,11 @@ public class FacebookController : MonoBehaviourSingleton<FacebookController>
 		Facebook.instance.graphRequest("me", HTTPVerb.GET, new Dictionary<string, object>() {{"fields", "id,username"}}, OnCompleteGraphRequest);
 	}
 
-	public void OnCompleteGraphRequest(string _message, object result)
+	public void OnCompleteGraphRequest(string _error, object result)
 	{
 		UnityEngine.Debug.Log("Graph Request Complete");
 
-		Prime31.Utils.logObject(result + " ___ " + _message);
+		Prime31.Utils.logObject(result + " ___ " + _error);
 		Dictionary<string, object> info = (Dictionary<string, object>)result;
 
 		if (!info.ContainsKey("error"))
@@ -178,9 +178,9 @@ public class FacebookController : MonoBehaviourSingleton<FacebookController>
 		}
 	}
 
-	public void OnCompletePostScore(bool _message)
+	public void OnCompletePostScore(bool _success)
 	{
-		UnityEngine.Debug.Log("Set scores is: " + _message);
+		UnityEngine.Debug.Log("Set scores is: " + _success);
 	}
 
 	public void GetScores(System.Action _onComplete)
@@ -193,14 +193,14 @@ public class FacebookController : MonoBehaviourSingleton<FacebookController>
 		Facebook.instance.graphRequest("YOUR_FACEBOOK_APP_ID/scores", HTTPVerb.GET, OnCompleteScores);
 	}
 
-	public void OnCompleteScores(string _message, object result)
+	public void OnCompleteScores(string _error, object result)
 	{
 		// The list is rebuilt on every response, so earlier entries and their cached avatars are
 		// dropped.
 		Friends = new List<FacebookUser>();
 		UnityEngine.Debug.Log("Score Request Complete");
 
-		Prime31.Utils.logObject(result + " ___ " + _message);
+		Prime31.Utils.logObject(result + " ___ " + _error);
 		Dictionary<string, object> info = (Dictionary<string, object>)result;
 
 		if (!info.ContainsKey("error"))

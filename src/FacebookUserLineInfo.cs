@@ -9,14 +9,14 @@ public class FacebookUserLineInfo : MonoBehaviour
 	public FacebookController.FacebookUser User;
 
 	/// <summary>
-	/// _num is shown as given. The avatar appears when its texture arrives, at once if already
+	/// _place is shown as given. The avatar appears when its texture arrives, at once if already
 	/// cached.
 	/// </summary>
-	public void Set(int _num, FacebookController.FacebookUser _user)
+	public void Set(int _place, FacebookController.FacebookUser _user)
 	{
 		User = _user;
 		Name.text = Transliter.GetTranslit(_user.Name);
-		Place.text = _num.ToString();
+		Place.text = _place.ToString();
 		Score.text = _user.Score.ToString();
 		User.GetTexture(OnSetTexture);
 	}

@@ -67,7 +67,7 @@ public class InGameWindow : IWindow
 
     void OnScoreMultiplierChanged()
     {
-        int distanceInt = System.Convert.ToInt32( MainPlayerParameters.Instance.ScoreMultiplier );
+        int multiplier = System.Convert.ToInt32( MainPlayerParameters.Instance.ScoreMultiplier );
     }
 
     IEnumerator UpdateScore()

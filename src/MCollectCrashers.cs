@@ -12,16 +12,16 @@ public class MCollectCrashers : MBaseMission
     {
 		base.Activate();
 		// Listens only between Activate and Deactivate.
-		MainPlayer.OnCollectItem += OnCollectMoney;
+		MainPlayer.OnCollectItem += OnCollectCrasher;
     }
 
     public override void Deactivate()
     {
 		base.Deactivate();
-		MainPlayer.OnCollectItem -= OnCollectMoney;
+		MainPlayer.OnCollectItem -= OnCollectCrasher;
     }
 
-    public void OnCollectMoney(ObjectBase _item, int _reward)
+    public void OnCollectCrasher(ObjectBase _item, int _reward)
     {
         // Only crasher pickups count, one per item.
         if (_item.ObjectType != EObjectType.CRASHER)

@@ -12,16 +12,16 @@ public class MCollectIncreasers : MBaseMission
     {
 		base.Activate();
 		// Listens only between Activate and Deactivate.
-		MainPlayer.OnCollectItem += OnCollectMoney;
+		MainPlayer.OnCollectItem += OnCollectIncreaser;
     }
 
     public override void Deactivate()
     {
 		base.Deactivate();
-		MainPlayer.OnCollectItem -= OnCollectMoney;
+		MainPlayer.OnCollectItem -= OnCollectIncreaser;
     }
 
-    public void OnCollectMoney(ObjectBase _item, int _reward)
+    public void OnCollectIncreaser(ObjectBase _item, int _reward)
     {
         // Only increaser pickups count, one per item.
         if (_item.ObjectType != EObjectType.INCREASER)

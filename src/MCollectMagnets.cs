@@ -12,16 +12,16 @@ public class MCollectMagnets : MBaseMission
     {
 		base.Activate();
 		// Listens only between Activate and Deactivate.
-		MainPlayer.OnCollectItem += OnCollectMoney;
+		MainPlayer.OnCollectItem += OnCollectMagnet;
     }
 
     public override void Deactivate()
     {
 		base.Deactivate();
-		MainPlayer.OnCollectItem -= OnCollectMoney;
+		MainPlayer.OnCollectItem -= OnCollectMagnet;
     }
 
-    public void OnCollectMoney(ObjectBase _item, int _reward)
+    public void OnCollectMagnet(ObjectBase _item, int _reward)
     {
         // Only magnet pickups count, one per item.
         if (_item.ObjectType != EObjectType.MAGNET)

@@ -121,13 +121,13 @@ public class MMissionsManager : MonoBehaviourSingleton<MMissionsManager>
 	/// Needs at least one unused mission for the persona, or the loop never ends. CompleteMission
 	/// keeps this true by resetting a full list.
 	/// </summary>
-	private MBaseMission GetRandomMission(string _name)
+	private MBaseMission GetRandomMission(string _persona)
 	{
 		MBaseMission mission = null;
 		do
 		{
-			mission = Missions[_name][Random.Range(0, Missions[_name].Length)];
-		} while (CompleteMissions[_name].Contains(mission.name));
+			mission = Missions[_persona][Random.Range(0, Missions[_persona].Length)];
+		} while (CompleteMissions[_persona].Contains(mission.name));
 		return mission;
 	}
 
@@ -162,14 +162,14 @@ public class MMissionsManager : MonoBehaviourSingleton<MMissionsManager>
 		}
 
 		string persona = data[0];
-		string name = data[1];
+		string missionName = data[1];
 		int value = System.Convert.ToInt32(data[2]);
-		Debug.Log("Start parse mission: " + persona + "_" + name);
+		Debug.Log("Start parse mission: " + persona + "_" + missionName);
 		for (int i = 0; i < Missions[persona].Length; i++)
 		{
-			if (Missions[persona][i].name == name)
+			if (Missions[persona][i].name == missionName)
 			{
-				Debug.Log("Mission finded: " + persona + "_" + name);
+				Debug.Log("Mission finded: " + persona + "_" + missionName);
 				GameObject go = (GameObject)Instantiate(Missions[persona][i].gameObject);
 				go.transform.parent = CachedTransform;
 				go.name = go.name.Replace("(Clone)", string.Empty);
@@ -194,9 +194,9 @@ public class MMissionsManager : MonoBehaviourSingleton<MMissionsManager>
 		PlayerPrefs.SetString(location + "_mission_1", MonoBehaviourSingleton<MainPlayerParameters>.Instance.Missions[1].Persona + "," + MonoBehaviourSingleton<MainPlayerParameters>.Instance.Missions[1].name + "," + MonoBehaviourSingleton<MainPlayerParameters>.Instance.Missions[1].Value);
 		PlayerPrefs.SetString(location + "_mission_2", MonoBehaviourSingleton<MainPlayerParameters>.Instance.Missions[2].Persona + "," + MonoBehaviourSingleton<MainPlayerParameters>.Instance.Missions[2].name + "," + MonoBehaviourSingleton<MainPlayerParameters>.Instance.Missions[2].Value);
 
-		foreach (KeyValuePair<string, List<string>> completeMissionse in CompleteMissions)
+		foreach (KeyValuePair<string, List<string>> completed in CompleteMissions)
 		{
-			PlayerPrefs.SetString("Complete_" + location + "_" + completeMissionse.Key, string.Join(",", completeMissionse.Value.ToArray()));
+			PlayerPrefs.SetString("Complete_" + location + "_" + completed.Key, string.Join(",", completed.Value.ToArray()));
 		}
 	}
 

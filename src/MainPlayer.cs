@@ -304,12 +304,12 @@ public class MainPlayer : MonoBehaviourSingleton<MainPlayer> {
 			// The turn lasts length / Speed seconds. For example, length 15 at Speed 12 takes 1.25
 			// s.
 			var _pos = TurnLine.Evaluate(BezierTime * TurnLine.Mov * Speed);
-			var _rot = _pos - CachedTransform.position;
+			var _direction = _pos - CachedTransform.position;
 
 			// The position is eased toward the curve point, and the player faces the step toward
 			// it.
 			CachedTransform.position = Vector3.Lerp(CachedTransform.position, _pos, Time.deltaTime * LerpPosition);
-			CachedTransform.forward = _rot;
+			CachedTransform.forward = _direction;
 
 			PlayerConversionController.Instance.cameraSmoothFollow.IsSmoothDistance = true;
 			var _angle = PlayerConversionController.Instance.cameraSmoothFollow.transform.eulerAngles;

@@ -139,19 +139,19 @@ public class MissionController : MonoBehaviourSingleton<MissionController>, IMis
 			keys.AddRange(_missions.Keys);
 			for(int i = 0; i < keys.Count; i++)
 			{
-				string type = keys[i];
+				string personName = keys[i];
 				AbstractMission mis = null;
 				// Once goals are done, a person with no uncompleted missions is swapped, half the
 				// time, for the goal person if that person has no created mission yet.
 				if (IsCompletedGoals)
 				{
-					if (_missions[type].Count == 0)
+					if (_missions[personName].Count == 0)
 					{
 						if (UnityEngine.Random.Range(0,2) == 1)
 						{
-							string personName = _currenHolderMissions.goalPerson.name;
-							if (!MissionManager.Instance.IsCreatedMissionFromPerson(personName))
-								type = personName;
+							string goalPersonName = _currenHolderMissions.goalPerson.name;
+							if (!MissionManager.Instance.IsCreatedMissionFromPerson(goalPersonName))
+								personName = goalPersonName;
 						}
 					}
 				}
@@ -159,14 +159,14 @@ public class MissionController : MonoBehaviourSingleton<MissionController>, IMis
 				{
 					// While goals remain, the goal person supplies only the goal, not side
 					// missions.
-					if (type == _currenHolderMissions.goalPerson.name)
+					if (personName == _currenHolderMissions.goalPerson.name)
 						continue;
 				}
 				// The fallback picks from all of the person's missions, completed ones included.
 				// It resets that mission's saved progress to 0, so it counts as uncompleted again.
-				mis = GetUncompletedMissionPrefab(type, true);
+				mis = GetUncompletedMissionPrefab(personName, true);
 				if (mis == null)
-					mis = GetRandomMissionPrefab(type);
+					mis = GetRandomMissionPrefab(personName);
 				
 				AbstractMission createdMission = MissionManager.Instance.CreateMission(mis.name, false);
 				// With one mission created so far, MissionCount is 1 and the slot is "_slot0".
@@ -213,16 +213,16 @@ public class MissionController : MonoBehaviourSingleton<MissionController>, IMis
 	/// Gets the uncompleted mission prefab.
 	/// </summary>
 	/// <returns>Return Null if not containt missions</returns>
-	/// <param name="_missionType">Mission type.</param>
+	/// <param name="_personName">Person name.</param>
 	/// <param name="_isRandom">If set to <c>true</c> is get random.</param>
-	private AbstractMission GetUncompletedMissionPrefab(string _missionType, bool _isRandom = true)
+	private AbstractMission GetUncompletedMissionPrefab(string _personName, bool _isRandom = true)
 	{
 		AbstractMission res = null;
 		List<AbstractMission> missions = null;
 
-		if (_missions.ContainsKey(_missionType))
+		if (_missions.ContainsKey(_personName))
 		{
-			missions = _missions[_missionType];
+			missions = _missions[_personName];
 			if (missions.Count > 0)
 			{
 				if (_isRandom)
@@ -245,11 +245,11 @@ public class MissionController : MonoBehaviourSingleton<MissionController>, IMis
 	/// Picks from every mission of the person, regardless of completion. By default it saves
 	/// progress 0 for it.
 	/// </summary>
-	private AbstractMission GetRandomMissionPrefab(string _missionType, bool _isAutoSave = true)
+	private AbstractMission GetRandomMissionPrefab(string _personName, bool _isAutoSave = true)
 	{
 		AbstractMission res = null;
 		
-		HolderMissions.Person person = _currenHolderMissions.GetPerson(_missionType);
+		HolderMissions.Person person = _currenHolderMissions.GetPerson(_personName);
 		int randomIndex = UnityEngine.Random.Range(0, person.missions.Length);
 		res = person.missions[randomIndex];
 		

@@ -16,8 +16,8 @@ public class MissionRise : AbstractMission
 
 	public override void Init()
 	{
-		string text = MonoBehaviourSingleton<LocationConstructor>.Instance.CurrentLocationName + base.name;
-		_riseCount = SaveSystem.Get(text, 0f) * needRiseCount;
+		string key = MonoBehaviourSingleton<LocationConstructor>.Instance.CurrentLocationName + base.name;
+		_riseCount = SaveSystem.Get(key, 0f) * needRiseCount;
 	}
 
 	private void OnEnable()

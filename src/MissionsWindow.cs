@@ -224,9 +224,9 @@ public class MissionsWindow : IWindow
 
         // strValue holds the location and strValue2 the mission name. UpdateProgressMission looks
         // the mission up by strValue2.
-        UserData stubData   = cell.AddComponent<UserData>();
-        stubData.strValue   = _locationName;
-        stubData.strValue2  = _mission.name;
+        UserData userData   = cell.AddComponent<UserData>();
+        userData.strValue   = _locationName;
+        userData.strValue2  = _mission.name;
 
         // The prefab needs a child "icon" with a UISprite. Mission cells also need a child "Name"
         // with a UILabel.
@@ -251,11 +251,11 @@ public class MissionsWindow : IWindow
                 UIButtonMessage btnMsg   = skipButton.GetComponent<UIButtonMessage>();
                 btnMsg.target           = gameObject;
                 btnMsg.functionName     = "PressedButtonSkip";
-                stubData            = skipButton.AddComponent<UserData>();
-                stubData.userObject = cell;
-                stubData.strValue   = _locationName;
-                stubData.strValue2  = _mission.name;
-                stubData.intValue   = 1;
+                userData            = skipButton.AddComponent<UserData>();
+                userData.userObject = cell;
+                userData.strValue   = _locationName;
+                userData.strValue2  = _mission.name;
+                userData.intValue   = 1;
             }
         }
     }

@@ -23,17 +23,17 @@ public class Music : MonoBehaviourSingleton<Music> {
 	}
 	public AudioClip LastLocationTheme;
 	public void PlayLocationMusic () {
-		AudioClip _tempclip = null;
+		AudioClip _theme = null;
 
 		// Redraws until the pick differs from the last theme. A single-theme array stops after one
 		// draw instead of looping forever.
 		do {
-			_tempclip = LocationThemes[Random.Range(0, LocationThemes.Length)];
-		} while(LocationThemes.Length > 1 && _tempclip == LastLocationTheme);
+			_theme = LocationThemes[Random.Range(0, LocationThemes.Length)];
+		} while(LocationThemes.Length > 1 && _theme == LastLocationTheme);
 
-		this.audio.clip = _tempclip;
+		this.audio.clip = _theme;
 		
-		LastLocationTheme = _tempclip;
+		LastLocationTheme = _theme;
 
 		this.audio.loop = true;
 		this.audio.Play ();

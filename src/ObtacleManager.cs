@@ -54,22 +54,22 @@ public class ObtacleManager : MonoBehaviourSingleton<ObtacleManager>
         {
             GameObject _set = null;
             ObtacleSet _obtacle = null;
-            int _n = -1;
+            int _setIndex = -1;
             while(true)
             {
-                int _error = 0;
+                int _attempts = 0;
                 // Tries up to ten times to avoid the recently used sets. After that it keeps the
                 // last pick even if it was used recently.
                 do {
-                    _error++;
-                    _n = Random.Range(0, Sets.Count);
-                    if (_error > 10)
+                    _attempts++;
+                    _setIndex = Random.Range(0, Sets.Count);
+                    if (_attempts > 10)
                     {
                         Debug.LogError("Can`t generate name");
                         break;
                     }
-                } while (WaitingObtacles.Contains(_n));
-                _set = Instantiate(Sets[_n]) as GameObject;
+                } while (WaitingObtacles.Contains(_setIndex));
+                _set = Instantiate(Sets[_setIndex]) as GameObject;
                 _set.transform.parent = transform;
                 _set.transform.eulerAngles = new Vector3(0, LocationBase.Instance.GetAngle(), 0);
                 // Only X and Z follow the direction, and Y stays at the start height. With start
@@ -97,7 +97,7 @@ public class ObtacleManager : MonoBehaviourSingleton<ObtacleManager>
                     UsingSets.Add(_obtacle);
                     // Remembers the last three accepted indices so the picker avoids repeating
                     // them.
-                    WaitingObtacles.Add(_n);
+                    WaitingObtacles.Add(_setIndex);
                     if (WaitingObtacles.Count > 3)
                     {
                         WaitingObtacles.RemoveAt(0);
@@ -137,7 +137,7 @@ public class ObtacleManager : MonoBehaviourSingleton<ObtacleManager>
     /// and the list index wraps back to 0. Otherwise the departing set is dropped and one random
     /// set is added.
     /// </summary>
-    public void Regenerate(ObtacleSet _s)
+    public void Regenerate(ObtacleSet _leavingSet)
     {
         if (PregenerateSets.Count != 0)
         {
@@ -175,7 +175,7 @@ public class ObtacleManager : MonoBehaviourSingleton<ObtacleManager>
         }
         else
         {
-            UsingSets.Remove(_s);
+            UsingSets.Remove(_leavingSet);
             StartCoroutine("Generate");
         }
 
@@ -189,16 +189,16 @@ public class ObtacleManager : MonoBehaviourSingleton<ObtacleManager>
     {
         GameObject _set = null;
         ObtacleSet _obtacle = null;
-        int _n = -1;
+        int _setIndex = -1;
         while (true)
         {
             // As in GenerateLoop, ten tries avoid the recently used sets; the eleventh pick is kept.
-            int _error = 0;
+            int _attempts = 0;
             do
             {
-                _n = Random.Range(0, Sets.Count);
-            } while (WaitingObtacles.Contains(_n) && ++_error <= 10);
-            _set = Instantiate(Sets[_n]) as GameObject;
+                _setIndex = Random.Range(0, Sets.Count);
+            } while (WaitingObtacles.Contains(_setIndex) && ++_attempts <= 10);
+            _set = Instantiate(Sets[_setIndex]) as GameObject;
             _set.transform.parent = transform;
             _set.transform.eulerAngles = new Vector3(0, LocationBase.Instance.GetAngle(), 0);
             _set.transform.position = StartPointToGenerate + new Vector3(EndPoint * DirectionToGenerate.x, 0, EndPoint * DirectionToGenerate.z);
@@ -219,7 +219,7 @@ public class ObtacleManager : MonoBehaviourSingleton<ObtacleManager>
             {
                 Debug.Log("Сгенерировано");
                 UsingSets.Add(_obtacle);
-                WaitingObtacles.Add(_n);
+                WaitingObtacles.Add(_setIndex);
                 if (WaitingObtacles.Count > 3)
                 {
                     WaitingObtacles.RemoveAt(0);

@@ -26,10 +26,10 @@ public class ObtacleSet : AsyncLoader
             // skipped.
             foreach (var item in MovingObtacles)
             {
-                var _t = item.GetComponentInChildren<MovingObtacle>();
-                if (_t != null)
+                var _movingObtacle = item.GetComponentInChildren<MovingObtacle>();
+                if (_movingObtacle != null)
                 {
-                    _t.StartMove();
+                    _movingObtacle.StartMove();
                 }
             }
         }

@@ -11,22 +11,22 @@ public class SaveSystem : MonoBehaviourSingleton<SaveSystem> {
     }
 
     public void Load() {
-		string _string = PlayerPrefs.GetString("savedata", string.Empty);
+		string _saveData = PlayerPrefs.GetString("savedata", string.Empty);
 
-		if(_string.Length > 0) {
+		if(_saveData.Length > 0) {
 			// Entries are separated by spaces and split on ':', so a key or value containing a
 			// space or ':' does not survive a save and reload; such entries are dropped on load.
-			string[] _list = _string.Split(new char[]{' '});
+			string[] _entries = _saveData.Split(new char[]{' '});
 			
-			foreach(string v in _list) {
-				string _v = v.Trim(new char[]{' '});
-				string[] _iv = _v.Split(new char[]{':'});
+			foreach(string _entry in _entries) {
+				string _trimmed = _entry.Trim(new char[]{' '});
+				string[] _keyValue = _trimmed.Split(new char[]{':'});
 
 				// Anything not exactly "key:value" is skipped, including the empty piece left by
 				// the trailing space.
-				if(_iv.Length == 2) {
-					string _key = _iv[0];
-					string _value = _iv[1];
+				if(_keyValue.Length == 2) {
+					string _key = _keyValue[0];
+					string _value = _keyValue[1];
 					_data[_key] = _value;
 				}
 			}
@@ -51,14 +51,14 @@ public class SaveSystem : MonoBehaviourSingleton<SaveSystem> {
 			OnWillResave();
 		}
 
-		string _string = string.Empty;
+		string _saveData = string.Empty;
 
-		foreach(System.Collections.DictionaryEntry v in _data) {
+		foreach(System.Collections.DictionaryEntry _entry in _data) {
 			// Example: keys a=1 and b=2.5 give "a:1 b:2.5 ".
-			_string += v.Key + ":" + v.Value + " ";
+			_saveData += _entry.Key + ":" + _entry.Value + " ";
 		}
 
-		PlayerPrefs.SetString("savedata", _string);
+		PlayerPrefs.SetString("savedata", _saveData);
 	}
 
 	public static void Set(string _key, string _value) {

@@ -80,7 +80,7 @@ public class ShopWindow : IWindow {
 		}
 	}
 
-	static Dictionary<string, int> bp = new Dictionary<string, int>() {
+	static Dictionary<string, int> productAmounts = new Dictionary<string, int>() {
 		{"com.example.run.rush.escape.7500.coins", 7500},
 		{"com.example.run.rush.escape.15000.coins", 15000},
 		{"com.example.run.rush.escape.30000.coins", 30000},

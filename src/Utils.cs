@@ -13,9 +13,9 @@ public class Utils : MonoBehaviour
         // Depth-first search in child order. Each child is tested before its own children. Partial
         // mode matches by substring. Returns null when nothing matches.
         GameObject finded = null;
-        for (int num = 0; num < root.transform.childCount; num++)
+        for (int i = 0; i < root.transform.childCount; i++)
         {
-            GameObject child = root.transform.GetChild(num).gameObject;
+            GameObject child = root.transform.GetChild(i).gameObject;
 
             if (!isFullCompliance)
             {

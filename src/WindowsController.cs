@@ -331,7 +331,7 @@ public class WindowsController : MonoBehaviourSingleton<WindowsController>
 	void OnFingerDown(int fingerIndex, Vector2 fingerPos) {
 		if(State == ScreenState.CUSTOMIZE) {
 			Debug.Log("Click");
-			if(IsGuiInFocus(fingerPos)) {
+			if(IsOutsideGui(fingerPos)) {
 				_currentWindow.Escape();
 			}
 		}
@@ -362,7 +362,7 @@ public class WindowsController : MonoBehaviourSingleton<WindowsController>
 		
 	}
 	
-	public bool IsGuiInFocus(Vector3 _position)
+	public bool IsOutsideGui(Vector3 _position)
 	{
 		Vector3 origin = UICamera.mainCamera.ScreenToWorldPoint(_position);
 		Ray ray = new Ray(origin, UICamera.mainCamera.transform.forward);
