@@ -29,7 +29,7 @@ public class AsyncLoader : MonoBehaviour {
 				
 				// NGUITools.RandomRange includes both ends, so 31 of 101 values swap a banana slot
 				// for a booster. This happens only while no recent loader has placed one.
-				if(NGUITools.RandomRange(0,100)<=30f && BoosterParameters.SetsCount<=0){
+				if(NGUITools.RandomRange(0,100)<=BoosterParameters.MagnitPercent && BoosterParameters.SetsCount<=0){
 					string name = "MagnitContainer";
 					// Both ends are included, so all three boosters can be picked.
 					switch(NGUITools.RandomRange(0,2)){

@@ -215,9 +215,9 @@ public class MainPlayerParameters : MonoBehaviourSingleton<MainPlayerParameters>
 
 	public void SetBoosterProgress(ref UISlider _magnet, ref UISlider _crasher, ref UISlider _increaser) {
 		// Level 5 fills a bar, so level 3 shows 0.6.
-		_magnet.value = Boosters[0].Level / 5f;
-		_crasher.value = Boosters[1].Level / 5f;
-		_increaser.value = Boosters[2].Level / 5f;
+		_magnet.value = Boosters[(int)EBoosterType.MAGNET].Level / 5f;
+		_crasher.value = Boosters[(int)EBoosterType.CRASHER].Level / 5f;
+		_increaser.value = Boosters[(int)EBoosterType.INCREASER].Level / 5f;
 	}
 	#endregion
 	/// <summary>
