@@ -1,5 +1,5 @@
-// Jobs 18 (log file, "Send Log") and 19 (FPS, screenshot, footprints, shadow, camera, the small
-// scene behaviours; the pieces no scene carries through their own code).
+// The log file and "Send Log"; FPS, screenshot, footprints, shadow, camera and the small
+// scene behaviours (the pieces no scene carries through their own code).
 using System.IO;
 using System.Linq;
 using System.Net;

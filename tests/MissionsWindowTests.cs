@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 9: the Missions window and the AbstractMission system (MissionManager, MissionController).
+// The Missions window and the AbstractMission system (MissionManager, MissionController).
 public class MissionsWindowTests : GameTest
 {
     // Plays on in half seconds (a new run from the results when one ends) until done holds.

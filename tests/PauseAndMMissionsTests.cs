@@ -1,4 +1,4 @@
-// Jobs 7 (pause, countdown, quit prompt) and 8 (the three MBaseMission missions), through the start.
+// Pause, countdown and the quit prompt, and the three MBaseMission missions, through the start.
 using System.Linq;
 using UnityEngine;
 using Xunit;

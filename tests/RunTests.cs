@@ -1,4 +1,4 @@
-// Jobs 2 to 6 (issue 6): a run from the start's Play button, the swipes, pickups and boosters, the
+// A run from the start's Play button, the swipes, pickups and boosters, the
 // turns, death, respawn and the results. Pickups and obstacles are set in front of the player as the
 // level places them (a copy of the registered prefab); the level itself is the seeded one.
 using System.Linq;

@@ -1,4 +1,4 @@
-// Jobs 13-17 of PLAN.md from the start: leaderboard, locations window, tournament, ads, saves; then
+// From the start: leaderboard, locations window, tournament, ads, saves; then
 // the rules they rest on (the score list's order and own-score check, SaveSystem's format,
 // transliteration).
 using System;

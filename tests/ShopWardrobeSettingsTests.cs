@@ -3,7 +3,7 @@ using Xunit;
 using Hat = MainPlayerParameters.EHats;
 using Dress = MainPlayerParameters.EDress;
 
-// Jobs 10 (shop), 11 (wardrobe) and 12 (settings), and the rules they rest on.
+// Shop, wardrobe and settings, and the rules they rest on.
 public class ShopWardrobeSettingsTests : GameTest
 {
     static MainPlayerParameters P => MainPlayerParameters.Instance;
